@@ -1,0 +1,84 @@
+using System;
+using UnityEngine;
+
+public class GUIButton : GUIComponent
+{
+
+    public delegate void ButtonPressed(string buttonLabel);
+
+    public string Label { get; set; }
+
+    public GUIStyle GuiStyle { get; set; }
+
+    public Rect Position { get; set; }
+
+    public GUIButton.ButtonPressed ButtonListener { get; set; }
+
+    public Color LabelColor { get; set; }
+
+    public bool Enabled { get; set; }
+
+    public Texture LabelTexture { get; set; }
+
+    public Color ContentColor { get; set; }
+
+    public int ClickMoveOffsetY { get; set; }
+
+    public string ClickID { get; set; }
+
+    public GUIButton()
+    {
+        LabelColor = Color.white;
+        Enabled = true;
+        ContentColor = Color.white;
+        ClickMoveOffsetY = 2;
+    }
+
+    public override void Render()
+    {
+        if (Enabled)
+        {
+            Rect position = Position;
+            if (IsButtonPressed())
+            {
+                // Pressed buttons shift down by ClickMoveOffsetY pixels, 2 by default, as click
+                // feedback.
+                position.y += (float)this.ClickMoveOffsetY;
+            }
+            Color contentColor = GUI.contentColor;
+            GUI.contentColor = this.ContentColor;
+            // GUI.color is set but never restored here, so it carries over to whatever renders
+            // next.
+            GUI.color = this.LabelColor;
+            bool flag;
+            if (LabelTexture != null)
+            {
+                flag = GUI.Button(position, LabelTexture, GuiStyle);
+            }
+            else
+            {
+                flag = GUI.Button(position, Label, GuiStyle);
+            }
+            if (flag && this.ButtonListener != null)
+            {
+                // Listeners receive ClickID when set, otherwise the label text.
+                this.ButtonListener(ClickID ?? Label);
+            }
+            GUI.contentColor = contentColor;
+        }
+    }
+
+    private bool IsButtonPressed()
+    {
+        return Input.GetMouseButton(0) && Position.Contains(GetMousePositionScreen());
+    }
+
+    public static Vector3 GetMousePositionScreen()
+    {
+        Vector3 mousePosition = Input.mousePosition;
+        // Input.mousePosition has its origin at the bottom left, while GUI rects start at the top
+        // left, so y is flipped before dividing by the UI scale.
+        mousePosition.y = Screen.height - mousePosition.y;
+        return mousePosition / GUIScreen.Scale;
+    }
+}

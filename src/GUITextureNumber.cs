@@ -1,0 +1,117 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Draws a non-negative integer as one digit texture per digit, loaded from Resources by size and
+/// colour.
+/// </summary>
+public class GUITextureNumber : GUIComponent
+{
+
+    public enum NumberColor
+    {
+        Orange,
+        Green,
+        Yellow
+    }
+
+    public Vector2 Position { get; set; }
+
+    public GUITextureNumber.NumberColor TextColor
+    {
+        get
+        {
+            return this.numberColor;
+        }
+        set
+        {
+            if (numberColor != value)
+            {
+                numberColor = value;
+                UpdateText();
+            }
+        }
+    }
+
+    public int Number
+    {
+        get
+        {
+            return this.number;
+        }
+        set
+        {
+            if (number != value)
+            {
+                // Negative values are stored as their absolute value, so -42 displays as 42.
+                number = Mathf.Abs(value);
+                UpdateText();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Starts at -1 so that the first assignment of any value runs UpdateText.
+    /// </summary>
+    private int number = -1;
+
+    private Texture2D[][] textures;
+
+    private List<Texture2D> currentNumber;
+
+    private GUITextureNumber.NumberColor numberColor;
+
+    public GUITextureNumber(int size, GUITextureNumber.NumberColor numberColor)
+    {
+        this.numberColor = numberColor;
+        this.currentNumber = new List<Texture2D>();
+        // Row index follows the NumberColor enum order: 0 orange, 1 green, 2 yellow.
+        this.textures = new Texture2D[3][];
+        for (int i = 0; i < 3; i++)
+        {
+            this.textures[i] = new Texture2D[10];
+            string str;
+            if (i == 1)
+            {
+                str = "green";
+            }
+            else if (i == 0)
+            {
+                str = "orange";
+            }
+            else
+            {
+                str = "yellow";
+            }
+            for (int j = 0; j <= 9; j++)
+            {
+                this.textures[i][j] = (Resources.Load("number_" + size + "_" + str + "_" + j, typeof(Texture2D)) as Texture2D);
+            }
+        }
+    }
+
+    private void UpdateText()
+    {
+        this.currentNumber.Clear();
+        // Peels digits from the lowest end and inserts each at the front, so 305 becomes textures
+        // 3, 0, 5. A value of 0 yields no digits and draws nothing.
+        for (int i = this.number; i > 0; i /= 10)
+        {
+            int index = i % 10;
+            this.currentNumber.Insert(0, this.textures[(int)this.numberColor][index]);
+        }
+    }
+
+    public override void Render()
+    {
+        Vector2 pos = Position;
+        for (int i = 0; i < this.currentNumber.Count; i++)
+        {
+            Texture2D texture2D = this.currentNumber[i];
+            GUI.DrawTexture(new Rect(pos.x, pos.y, (float)texture2D.width, (float)texture2D.height), texture2D);
+            // Digits overlap by stepping only 60% of each texture width, so a 40-pixel digit
+            // advances 24 pixels.
+            pos.x += (float)texture2D.width * 0.6f;
+        }
+    }
+}

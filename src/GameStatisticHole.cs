@@ -1,0 +1,59 @@
+using System.Collections;
+using UnityEngine;
+
+public class GameStatisticHole {
+	
+	public int level;
+	
+	public int hole;
+	
+	public int timeSeconds;
+	
+	public int outOfBounds;
+	
+	public int longJumps;
+	
+	public int shots;
+	
+	public int par;
+	
+	public int spigos;
+	
+	public int playerid;
+	
+	public GameStatisticHole( int level, int hole, int playerid )  {
+		this.level = level;
+		this.hole = hole;
+		this.playerid = playerid;
+	}
+	
+	public GameStatisticHole( int level, int hole, int playerid, int shots, int timeSeconds )  {
+		this.level = level;
+		this.hole = hole;
+		this.shots = shots;
+		this.timeSeconds = timeSeconds;
+		this.playerid = playerid;
+	}
+
+	/// <summary>
+	/// Caps at 10 to match GameController.MAX_NUMBER_OF_SHOTS.
+	/// </summary>
+	public int GetRegisteredScore() {
+		return Mathf.Min(shots, 10);
+	}
+
+	public Hashtable ToJSON() {
+		Hashtable job = new Hashtable();
+		job["level"] = level;
+		job["hole"] = hole;
+		job["timeSeconds"] = timeSeconds;
+		job["outOfBounds"] = outOfBounds;
+		job["longJumps"] = longJumps;
+		job["shots"] = shots;
+		job["par"] = par;
+		job["spigos"] = spigos;
+
+		job["playerid"] = playerid;
+		return job;
+	}
+}
