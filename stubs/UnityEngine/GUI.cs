@@ -42,7 +42,12 @@ namespace UnityEngine
         /// <summary>Host: what the last Repaint showed, in drawing order.</summary>
         public static IReadOnlyList<DrawItem> Drawn { get; private set; }
 
-        internal static void Reset() { drawing = new List<DrawItem>(); Drawn = drawing; Event.current = null; }
+        internal static void Reset()
+        {
+            drawing = new List<DrawItem>(); Drawn = drawing; Event.current = null;
+            TouchScreenKeyboard.Current = null;
+            Resources.Clear();
+        }
 
         internal static void RunEvents(EventType? input)
         {
@@ -215,7 +220,7 @@ namespace UnityEngine
         public string text;
         public bool active, done;
         /// <summary>Host: the keyboard last opened, while it is up.</summary>
-        public static TouchScreenKeyboard Current { get; private set; }
+        public static TouchScreenKeyboard Current { get; internal set; }
 
         public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type, bool autocorrection, bool multiline, bool secure, bool alert)
         {
@@ -235,6 +240,8 @@ namespace UnityEngine
     public static class Resources
     {
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+        internal static void Clear() { loaded.Clear(); }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static Object Load(string path, Type type)
