@@ -106,8 +106,7 @@ public class Host
         GameState state = GameState.instance;
         sb.WriteLine("scene " + Application.loadedLevelName + ", state " + (state ? state.currentState.ToString() : "-")
             + ", time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + (Time.timeScale == 0 ? " (paused)" : ""));
-        foreach (DrawItem item in WithoutShadows(GUI.Drawn))
-            if (item.Rect.xMax > 0 && item.Rect.x < Width && item.Rect.yMax > 0 && item.Rect.y < Height) sb.WriteLine("  " + item);
+        foreach (DrawItem item in Shown()) sb.WriteLine("  " + item);
         Camera camera = Camera.main;
         foreach (GameObject go in Engine.Objects)
         {
@@ -127,12 +126,14 @@ public class Host
         return sb.ToString();
     }
 
-    /// <summary>Drops the outline copies a text is drawn with (the same text a pixel or two off, drawn just before it).</summary>
-    static IEnumerable<DrawItem> WithoutShadows(IReadOnlyList<DrawItem> items)
+    /// <summary>What the last frame drew on the screen, without the outline copies a text is drawn
+    /// with (the same text a pixel or two off, drawn just before it).</summary>
+    public List<DrawItem> Shown()
     {
         var kept = new List<DrawItem>();
-        foreach (DrawItem item in items)
+        foreach (DrawItem item in GUI.Drawn)
         {
+            if (item.Rect.xMax <= 0 || item.Rect.x >= Width || item.Rect.yMax <= 0 || item.Rect.y >= Height) continue;
             kept.RemoveAll(k => k.Kind == item.Kind && k.Text == item.Text && Math.Abs(k.Rect.x - item.Rect.x) <= 3
                 && Math.Abs(k.Rect.y - item.Rect.y) <= 3 && Math.Abs(k.Rect.width - item.Rect.width) < 0.5f);
             kept.Add(item);

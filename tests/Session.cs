@@ -52,12 +52,15 @@ public sealed class Session
 
     public DrawItem Item(string text)
     {
-        DrawItem[] found = GUI.Drawn.Where(d => d.Text == text).ToArray();
+        DrawItem[] found = Shown.Where(d => d.Text == text).ToArray();
         Assert.True(found.Length > 0, "\"" + text + "\" is not on the screen:\n" + Screen());
         return found.Last();
     }
 
-    public bool Shows(string text) { return GUI.Drawn.Any(d => d.Text == text); }
+    /// <summary>What the last frame showed on the screen, as the example prints it.</summary>
+    public System.Collections.Generic.List<DrawItem> Shown { get { return Host.Shown(); } }
+
+    public bool Shows(string text) { return Shown.Any(d => d.Text == text); }
 
     /// <summary>Clicks the middle of what shows the text.</summary>
     public Session Click(string text)

@@ -25,10 +25,13 @@ namespace UnityEngine
     /// <summary>One thing a control showed in the last Repaint.</summary>
     public struct DrawItem
     {
-        public string Kind, Text;
+        public string Kind, Text, Style;
         public Rect Rect;
         public Color Color;
-        public override string ToString() { return Kind + " \"" + Text + "\" " + Rect + (Kind == "texture" ? "" : " " + Color); }
+        public override string ToString()
+        {
+            return Kind + " \"" + Text.Replace("\n", "\\n") + "\" " + Rect + (Kind == "texture" ? "" : " " + Color) + (Style != null ? " " + Style : "");
+        }
     }
 
     public static class GUI
@@ -81,16 +84,16 @@ namespace UnityEngine
             return new Rect(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Abs(b.x - a.x), Math.Abs(b.y - a.y));
         }
 
-        static void Record(string kind, string text, Rect position)
+        static void Record(string kind, string text, Rect position, GUIStyle style = null)
         {
             if (Repainting && !string.IsNullOrEmpty(text))
-                drawing.Add(new DrawItem { Kind = kind, Text = text, Rect = ToScreen(position), Color = color * contentColor });
+                drawing.Add(new DrawItem { Kind = kind, Text = text, Rect = ToScreen(position), Color = color * contentColor, Style = style == null ? null : style.origin });
         }
 
         static string Name(Texture t) { return t == null ? null : t.name; }
 
         public static void Label(Rect position, string text) { Record("label", text, position); }
-        public static void Label(Rect position, string text, GUIStyle style) { Record("label", text, position); }
+        public static void Label(Rect position, string text, GUIStyle style) { Record("label", text, position, style); }
         public static void Box(Rect position, string text) { Record("box", text, position); }
         public static void Box(Rect position, string text, GUIStyle style)
         {
@@ -111,7 +114,7 @@ namespace UnityEngine
             string shown = !string.IsNullOrEmpty(content.text) ? content.text
                 : content.image != null ? content.image.name
                 : style != null ? Name(style.normal.background) : null;
-            Record("button", shown, position);
+            Record("button", shown, position, style);
             if (Event.current == null || Event.current.type != EventType.MouseUp) return false;
             Matrix4x4 inverse = matrix.inverse;
             Vector3 down = inverse.MultiplyPoint3x4(new Vector3(Input.pressPosition.x, Screen.height - Input.pressPosition.y));
@@ -141,6 +144,8 @@ namespace UnityEngine
     public class GUIStyle
     {
         public string name = string.Empty;
+        /// <summary>Which skin's style this is (or was copied from), for the host's printout.</summary>
+        internal string origin;
         public Font font;
         public int fontSize;
         public bool wordWrap;
@@ -151,7 +156,7 @@ namespace UnityEngine
         public GUIStyle() { }
         public GUIStyle(GUIStyle other)
         {
-            name = other.name; font = other.font; fontSize = other.fontSize; wordWrap = other.wordWrap; alignment = other.alignment;
+            name = other.name; origin = other.origin; font = other.font; fontSize = other.fontSize; wordWrap = other.wordWrap; alignment = other.alignment;
             normal = other.normal.Copy(); hover = other.hover.Copy(); active = other.active.Copy(); focused = other.focused.Copy();
             border = Copy(other.border); padding = Copy(other.padding); overflow = Copy(other.overflow);
         }
@@ -268,6 +273,8 @@ namespace UnityEngine
                 var skin = new GUISkin();
                 skin.customStyles = File.ReadAllLines(file + ".guiskin").Where(l => l.Trim().Length > 0)
                     .Select(l => new GUIStyle { name = l.Trim() }).ToArray();
+                foreach (GUIStyle style in skin.customStyles.Concat(new[] { skin.label, skin.button, skin.box }))
+                    style.origin = path + "." + style.name;
                 return skin;
             }
             if (type.IsAssignableFrom(typeof(Font)) && File.Exists(file + ".font"))
