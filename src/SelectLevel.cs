@@ -450,6 +450,7 @@ public class SelectLevel : MonoBehaviour {
    }
 
    void OnGUI() {
+      CheckMouseHorizontalScroll();
       BackgroundGUI.Render();
       GUI.depth = 0;
       // The layout is rebuilt when the screen size changes, e.g. on rotation, because positions
