@@ -1,0 +1,142 @@
+using System.Linq;
+using UnityEngine;
+
+namespace MinigolfTests;
+
+using Xunit;
+using Assert = Xunit.Assert;
+
+public class PlayTests
+{
+    [Fact]
+    public void OverviewOrbitsTheHoleUntilATapThenTheBallHoversOverThePad()
+    {
+        var game = Play.Round();
+        Assert.True(game.Shows("Par 2") && game.Shows("hole_ipad") && game.Shows("number_32_yellow_1"), game.Screen());
+        Transform camera = Camera.main.transform, pivot = Play.Hole.cameraRotationPivot;
+        Vector3 before = camera.position;
+        game.Do("press 384 300", "wait 0.3", "release 384 300");
+        Assert.Equal(GameState.GameStateType.HoleOverview, game.State);
+        game.Do("wait 1.5");
+        Assert.True((camera.position - before).magnitude > 0.1f, "the camera orbits");
+        Assert.Equal((before - pivot.position).magnitude, (camera.position - pivot.position).magnitude, 2);
+
+        Play.Tap(game);
+        game.Do("wait 0.2");
+        Assert.Equal(GameState.GameStateType.PlaceBall, game.State);
+        Assert.False(game.Shows("Par 2"));
+        float[] heights = Enumerable.Range(0, 30).Select(i => { game.Do("wait 0.1"); return Play.Local(Play.Ball.transform.position).y; }).ToArray();
+        Assert.True(heights.Min() > 0.1f && heights.Max() - heights.Min() > 0.04f, "hovers: " + string.Join(", ", heights));
+        game.NoErrors();
+    }
+
+    [Fact]
+    public void TheBallIsDraggedOnThePadAndTheCameraMovesBehindItForTheFirstStroke()
+    {
+        var game = Play.Round();
+        Play.Tap(game);
+        game.WaitUntil(() => game.State == GameState.GameStateType.PlaceBall, 2, "placing");
+        Transform pad = Play.Hole.startPad;
+        Vector2 ball = game.PointOf(Play.Ball.gameObject), padPoint = game.PointOf(pad.gameObject);
+        game.Do(Session.At("press", ball), Session.At("move", new Vector2(ball.x + 15, ball.y + 5)), Session.At("move", new Vector2(padPoint.x + 30, padPoint.y)));
+        Vector3 onPad = pad.InverseTransformPoint(Play.Ball.transform.position);
+        Assert.True(Mathf.Abs(onPad.x) > 0.05f && Mathf.Abs(onPad.x) < 0.3f && Mathf.Abs(onPad.y - 0.102f) < 0.01f, "on the pad: " + onPad);
+        Assert.True(game.PointOf(Play.Ball.gameObject).x > padPoint.x + 10, "under the pointer, right of the pad's middle");
+        game.Do(Session.At("move", new Vector2(padPoint.x + 300, padPoint.y)));
+        Assert.Equal(0.3f, Mathf.Abs(pad.InverseTransformPoint(Play.Ball.transform.position).x), 2);
+
+        Vector3 cameraBefore = Camera.main.transform.position;
+        game.Do(Session.At("release", new Vector2(padPoint.x + 300, padPoint.y)), "wait 0.1");
+        Assert.Equal(GameState.GameStateType.PlaceBallPost, game.State);
+        game.WaitUntil(() => game.State == GameState.GameStateType.Aiming, 3, "aiming");
+        Assert.True((Camera.main.transform.position - cameraBefore).magnitude > 0.1f);
+        Assert.Equal(2f, Camera.main.transform.position.y, 3);
+        Assert.Equal(1, Play.Controller.shots);
+        game.Do("wait 0.5");
+        Assert.True(game.Shows("number_32_green_1") && game.Shows("strokes_ipad"), game.Screen());
+    }
+
+    [Fact]
+    public void APullAimsAShortHoldCancelsAndAStrokeRollsToRestForTheNext()
+    {
+        var game = Play.Round();
+        Play.Place(game);
+        Vector2 ball = game.PointOf(Play.Ball.gameObject);
+        game.Do(Session.At("press", ball), Session.At("move", new Vector2(ball.x, ball.y + 100)), "wait 0.1");
+        ShootPointer pointer = Object.FindObjectOfType<ShootPointer>();
+        Assert.True(pointer.renderer.enabled && Object.FindObjectOfType<PowerMeter>().renderer.enabled);
+        Assert.InRange(Object.FindObjectOfType<PowerMeter>().GetPower(), 0.1f, 0.4f);
+        game.Do(Session.At("release", new Vector2(ball.x, ball.y + 100)), "wait 0.5");
+        Assert.Equal(GameState.GameStateType.Aiming, game.State);
+        Assert.False(pointer.renderer.enabled);
+
+        Vector3 start = Play.Local(Play.Ball.transform.position);
+        Play.Shoot(game, 85);
+        game.WaitUntil(() => game.State == GameState.GameStateType.Shoot, 1, "the stroke");
+        game.WaitUntil(() => game.State == GameState.GameStateType.Aiming, 10, "the ball at rest");
+        Vector3 rest = Play.Local(Play.Ball.transform.position);
+        Assert.True(start.z - rest.z > 1f && Mathf.Abs(rest.x) < 0.1f, "rolled straight ahead from " + start + " to " + rest);
+        Assert.Equal(2, Play.Controller.shots);
+        game.NoErrors();
+    }
+
+    [Fact]
+    public void ABallOffTheCourseIsOutOfBoundsWithAPenaltyStroke()
+    {
+        var game = Play.Round();
+        Play.Place(game);
+        Play.Shoot(game, 220);
+        game.WaitUntil(() => game.State == GameState.GameStateType.OutOfBounds, 6, "out of bounds");
+        game.Do("wait 0.5");
+        Assert.True(game.Shows("out_of_bounds_iphone"));
+        Assert.Contains("lanrivo.minigolf.fore", game.Out.ToString());
+        game.WaitUntil(() => game.State == GameState.GameStateType.PlaceBall, 6, "the ball back");
+        game.Do("wait 0.5");
+        Assert.Equal(2, Play.Controller.shots);
+        Assert.True(game.Shows("penalty_iphone") && game.Shows("number_32_yellow_2"), game.Screen());
+        Vector3 ball = Play.Hole.startPad.InverseTransformPoint(Play.Ball.transform.position);
+        Assert.True(Mathf.Abs(ball.x) < 0.01f && Mathf.Abs(ball.z) < 0.01f && ball.y > 0.1f, "over the pad: " + ball);
+    }
+
+    [Fact]
+    public void IntoTheCupTheHoleEndsWithApplauseCoinsAndTheScoreboard()
+    {
+        var game = Play.Round();
+        Play.Place(game);
+        Play.Shoot(game, 130);
+        game.WaitUntil(() => game.State == GameState.GameStateType.InHole, 6, "the ball in the cup");
+        game.Do("wait 0.6");
+        string screen = game.Screen();
+        Assert.Contains("sound \"applause_good\"", screen);
+        Assert.Contains("sound \"commentary_hole_in_one\"", screen);
+        Assert.Contains("object \"Coin(Clone)\"", screen);
+        string output = game.Out.ToString();
+        Assert.Contains("ExternalCall updateCurrentGameStat {\"holesPlayed\":[{", output);
+        Assert.Contains("\"spigos\":150", output);
+        Assert.Contains("lanrivo.minigolf.hole_in_one", output);
+        game.WaitUntil(() => game.State == GameState.GameStateType.Scoreboard, 3, "the scoreboard");
+        game.Do("wait 1");
+        Assert.True(game.Shows("Overview") || game.Shows("overview_ipad"));
+        DrawItem total = game.Shown.Last(d => d.Text == "1");
+        Assert.Equal(ColorConstants.GREEN.ToString(), total.Color.ToString());
+        game.NoErrors();
+    }
+
+    [Fact]
+    public void ADragAwayFromTheBallTurnsTheCameraAroundIt()
+    {
+        var game = Play.Round();
+        Play.Place(game);
+        float polar = Play.Ball.cameraRef.GetPolarAnglesRad();
+        Vector2 ball = game.PointOf(Play.Ball.gameObject);
+        game.Do(Session.At("press", new Vector2(ball.x + 200, ball.y)), "wait 0.1");
+        CameraArrow arrow = Object.FindObjectOfType<CameraArrow>();
+        Assert.True(arrow.enabled);
+        game.Do("wait 0.2", Session.At("move", new Vector2(ball.x + 150, ball.y - 150)), Session.At("move", new Vector2(ball.x, ball.y - 200)), "wait 0.5");
+        Assert.True(Mathf.Abs(Play.Ball.cameraRef.GetPolarAnglesRad() - polar) > 0.5f);
+        Assert.True(arrow.renderer.enabled);
+        game.Do(Session.At("release", new Vector2(ball.x, ball.y - 200)));
+        Assert.False(arrow.enabled);
+        Assert.Equal(GameState.GameStateType.Aiming, game.State);
+    }
+}
