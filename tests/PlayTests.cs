@@ -140,3 +140,99 @@ public class PlayTests
         Assert.Equal(GameState.GameStateType.Aiming, game.State);
     }
 }
+
+public class ObstacleAndMenuTests
+{
+    static bool Inside(Vector3 local, Vector3 center, Vector3 half)
+    {
+        Vector3 d = local - center;
+        return Mathf.Abs(d.x) < half.x && Mathf.Abs(d.y) < half.y && Mathf.Abs(d.z) < half.z;
+    }
+
+    [Fact]
+    public void EachObstacleActsOnItsHole()
+    {
+        var game = Play.Round();
+        Transform rotor = Object.FindObjectOfType<Windmill>().transform.parent, roller = Object.FindObjectOfType<Rolling>().transform.parent;
+        TurtleWalk walk = Object.FindObjectOfType<TurtleWalk>();
+        float rotorYaw = rotor.localEulerAngles.y, rollerYaw = roller.localEulerAngles.y;
+        Vector3 turtle = walk.turtles[0].transform.position;
+        game.Do("wait 0.5");
+        Assert.NotEqual(rotorYaw, rotor.localEulerAngles.y);
+        Assert.NotEqual(rollerYaw, roller.localEulerAngles.y);
+        Assert.True(Mathf.Abs(Mathf.DeltaAngle(0, roller.localEulerAngles.y)) <= 60.01f);
+        Assert.NotEqual(turtle, walk.turtles[0].transform.position);
+
+        for (int hole = 1; hole < 4; hole++) Play.SurrenderHole(game);
+        Play.Place(game);
+        Play.Shoot(game, 130);
+        game.WaitUntil(() => Inside(Play.Local(Play.Ball.transform.position), walk.transform.localPosition, new Vector3(0.8f, 0.25f, 0.3f)), 3, "the ball among the turtles");
+        game.Do("wait 0.05");
+        turtle = walk.turtles[1].transform.position;
+        game.Do("wait 0.05");
+        Assert.Equal(turtle, walk.turtles[1].transform.position);
+        game.WaitUntil(() => walk.animators[1].GetBool("Move"), 5, "the turtles walking on once the ball is out");
+        game.Do("wait 0.1");
+        Assert.NotEqual(turtle, walk.turtles[1].transform.position);
+
+        Play.SurrenderHole(game);
+        Play.Place(game);
+        WhaleSpray whale = Object.FindObjectOfType<WhaleSpray>();
+        Play.Shoot(game, 85);
+        game.WaitUntil(() => (Play.Ball.transform.position - whale.ballDestination.position).magnitude < 0.01f, 4, "the ball flown to the whale's destination");
+
+        Play.SurrenderHole(game);
+        Play.Place(game);
+        Play.Shoot(game, 130);
+        game.WaitUntil(() => game.State == GameState.GameStateType.Shoot, 1, "the stroke");
+        game.Do("wait 1.5");
+        Assert.True(Play.Local(Play.Ball.transform.position).x < -0.15f, "blown left by the wind: " + Play.Local(Play.Ball.transform.position));
+
+        Play.SurrenderHole(game);
+        Play.Place(game);
+        Play.Shoot(game, 70);
+        game.WaitUntil(() => game.State == GameState.GameStateType.Shoot, 1, "the stroke");
+        Transform zone = Object.FindObjectOfType<NoSleepZone>().transform;
+        Rigidbody body = Play.Ball.rigidbody;
+        body.velocity = Vector3.zero;
+        Play.Ball.transform.position = zone.position;
+        game.Do("wait 2");
+        Assert.Equal(GameState.GameStateType.Shoot, game.State);
+        Play.Ball.transform.position = zone.position - new Vector3(1f, 0, 0);
+        game.WaitUntil(() => game.State == GameState.GameStateType.Aiming, 2, "rest outside the zone");
+        game.NoErrors();
+    }
+
+    [Fact]
+    public void TheInGameMenuPausesAndOffersContinueSettingsSurrenderAndMainMenu()
+    {
+        var game = Play.Round();
+        Play.Place(game);
+        Play.Menu(game, "CONTINUE");
+        Assert.Equal(1f, Time.timeScale);
+        game.Click("ingame_menu");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(game.Shows("SURRENDER") && game.Shows("MAIN MENU"));
+
+        game.Click("SETTINGS");
+        Assert.Equal(0f, Time.timeScale);
+        Rect soundOff = game.Shown.Where(d => d.Text == "OFF").ElementAt(1).Rect;
+        game.Do(Session.At("click", soundOff.center));
+        Assert.True(Object.FindObjectOfType<SoundGroup>().transform.GetChild(0).gameObject.audio.mute);
+        game.Click("BACK");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(game.Shows("SETTINGS"));
+
+        Play.Menu(game, "SURRENDER");
+        game.WaitUntil(() => game.State == GameState.GameStateType.Scoreboard, 2, "the scoreboard");
+        game.Do("wait 1");
+        Assert.Equal(ColorConstants.RED.ToString(), game.Shown.Last(d => d.Text == "10").Color.ToString());
+
+        Play.Menu(game, "MAIN MENU");
+        game.Do("wait 0.2");
+        Assert.Equal("mainmenu_ios", Application.loadedLevelName);
+        game.Do("wait 0.4");
+        Assert.True(game.Shows("NEW GAME"));
+        game.NoErrors();
+    }
+}
