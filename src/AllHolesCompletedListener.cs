@@ -38,6 +38,10 @@ public class AllHolesCompletedListener
 		// Callers pass 1-based numbers, so level must be 1–3 and holeid 1–9.
 		level--;
 		holeid--;
+		// Only courses 1 to 3 are tracked; a later course would fall outside the table.
+		if (level >= holesCompleted.GetLength(0)) {
+			return;
+		}
 		
 		if(Debug.isDebugBuild) {
 			Debug.Log("HoleCompleted " + level + " holeid " + holeid );

@@ -363,8 +363,8 @@ public class GameController : MonoBehaviour {
 			Destroy( showLeaderboardInGame );
 		}
 
-		// If not tutorial AND this level is complete -> show menu
-		if (level != 3 && BuyLevel.GetBuyLevel().IsLevelOwned(level)) {
+		// If not tutorial AND the next level is owned -> offer it; the last level has no next one
+		if (level != 3 && level < SelectLevel.numberOfLevels && BuyLevel.GetBuyLevel().IsLevelOwned(level)) {
 			gameState.currentState = GameState.GameStateType.PlayAgain;
 		} else {
 			LevelLoading.LoadMainMenu();

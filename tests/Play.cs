@@ -28,6 +28,16 @@ public static class Play
         return game;
     }
 
+    /// <summary>From the main menu: buys the course (a purchase the test marks paid) and comes back.</summary>
+    public static void Buy(Session game, int courseIndex)
+    {
+        AppStore.Store.MarkPaid(InGameShop.GetProductId(courseIndex));
+        game.Click("NEW GAME").Do("wait 1");
+        for (int i = 0; i < courseIndex; i++) game.Do("scroll 10 0", "wait 1.1");
+        game.Click("Unavailable").Do("wait 0.1").Click("BACK").Do("wait 0.4");
+        Assert.True(BuyLevel.GetBuyLevel().IsLevelOwned(courseIndex));
+    }
+
     public static Ball Ball { get { return Object.FindObjectOfType<Ball>(); } }
     public static GameController Controller { get { return Object.FindObjectOfType<GameController>(); } }
     public static Hole Hole { get { return GameState.instance.GetCurrentHole(); } }

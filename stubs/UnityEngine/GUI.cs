@@ -86,8 +86,8 @@ namespace UnityEngine
 
         static void Record(string kind, string text, Rect position, GUIStyle style = null)
         {
-            if (Repainting && !string.IsNullOrEmpty(text))
-                drawing.Add(new DrawItem { Kind = kind, Text = text, Rect = ToScreen(position), Color = color * contentColor, Style = style == null ? null : style.origin });
+            if (Repainting && (!string.IsNullOrEmpty(text) || (kind == "box" && style != null && style.origin != null)))
+                drawing.Add(new DrawItem { Kind = kind, Text = text ?? string.Empty, Rect = ToScreen(position), Color = color * contentColor, Style = style == null ? null : style.origin });
         }
 
         static string Name(Texture t) { return t == null ? null : t.name; }
@@ -97,7 +97,7 @@ namespace UnityEngine
         public static void Box(Rect position, string text) { Record("box", text, position); }
         public static void Box(Rect position, string text, GUIStyle style)
         {
-            Record("box", string.IsNullOrEmpty(text) && style != null ? Name(style.normal.background) : text, position);
+            Record("box", string.IsNullOrEmpty(text) && style != null ? Name(style.normal.background) : text, position, style);
         }
         public static string TextArea(Rect position, string text) { Record("text", text, position); return text; }
         public static void DrawTexture(Rect position, Texture image) { Record("texture", Name(image), position); }

@@ -1,0 +1,99 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace MinigolfTests;
+
+using Xunit;
+using Assert = Xunit.Assert;
+
+public class RoundTests
+{
+    static List<GameStatisticHole> Round(int strokesPerHole)
+    {
+        return Enumerable.Range(1, 9).Select(h => new GameStatisticHole(1, h, 0, strokesPerHole, 20)).ToList();
+    }
+
+    /// <summary>Taps the final scoreboard once its four seconds are up.</summary>
+    static void FinishRound(Session game)
+    {
+        game.Do("wait 0.6", "click 384 300", "wait 0.2");
+        Assert.Equal(GameState.GameStateType.Scoreboard, game.State);
+        game.Do("wait 3.5", "click 384 300", "wait 0.2");
+    }
+
+    [Fact]
+    public void TwoPlayersTakeTurnsThenTheRoundGoesIntoTheHighscoresAndOffersTheNextCourse()
+    {
+        var setup = new Session();
+        Leaderboard board = LeaderboardDB.LoadLeaderboard(1);
+        board.InsertScore(Round(10), "Old");
+        LeaderboardDB.SaveLeaderboard(board);
+        Play.Buy(setup, 1);
+
+        var game = Play.Round(players: 2, game: new Session(setup.PrefsFile));
+        Play.Place(game);
+        Play.Shoot(game, 130);
+        game.WaitUntil(() => game.State == GameState.GameStateType.Scoreboard, 8, "player 1 holed out");
+        game.Do("wait 1");
+        Assert.True(game.Shows("Player 1") && game.Shows("Player 2"));
+        Assert.All(game.Shown.Where(d => d.Text == "1" && d.Rect.x > 200), d => Assert.Equal(ColorConstants.GREEN.ToString(), d.Color.ToString()));
+        game.Do("click 384 300");
+        game.WaitUntil(() => game.State == GameState.GameStateType.HoleOverview, 2, "player 2's turn");
+        Assert.Equal(1, GameState.instance.currentPlayer);
+        Assert.Equal(1, GameState.instance.currentHole);
+        game.Do("wait 0.1");
+        Assert.True(game.Shows("Player 2") && game.Shows("Par 2"), game.Screen());
+
+        Play.Tap(game);
+        Play.Menu(game, "SURRENDER");
+        game.WaitUntil(() => game.State == GameState.GameStateType.Scoreboard, 2, "the scoreboard");
+        game.Do("wait 1");
+        Assert.Equal(2, game.Shown.Count(d => d.Text == "10" && d.Color.ToString() == ColorConstants.RED.ToString()));
+        game.Do("click 384 300");
+        game.WaitUntil(() => game.State == GameState.GameStateType.HoleOverview, 2, "hole 2");
+        Assert.Equal(0, GameState.instance.currentPlayer);
+        Assert.Equal(2, GameState.instance.currentHole);
+        while (!(GameState.instance.currentHole == 9 && GameState.instance.currentPlayer == 1)) Play.SurrenderHole(game);
+        Play.Tap(game);
+        Play.Menu(game, "SURRENDER");
+        game.WaitUntil(() => game.State == GameState.GameStateType.Scoreboard, 2, "the final scoreboard");
+
+        FinishRound(game);
+        Assert.Equal(GameState.GameStateType.Leaderboard, game.State);
+        game.Do("wait 0.5");
+        Assert.True(game.Shows("new_highscore_ipad") && game.Shows("Old"), game.Screen());
+        Assert.True(game.Item("Player 1").Rect.y < game.Item("Player 2").Rect.y && game.Item("Player 2").Rect.y < game.Item("Old").Rect.y);
+        float[] highlighted = game.Shown.Where(d => d.Style == "iOS_LeaderboardHighlightLabel.box").Select(d => d.Rect.y).ToArray();
+        Assert.Equal(new[] { game.Item("Player 1").Rect.y, game.Item("Player 2").Rect.y }, highlighted.OrderBy(y => y));
+        List<LeaderboardEntry> saved = LeaderboardDB.LoadLeaderboard(1).GetEntries();
+        Assert.Equal(new[] { "Player 1", "Player 2", "Old" }, saved.Select(e => e.Name));
+        Assert.Equal(new[] { 81, 90, 90 }, saved.Select(e => e.Score));
+
+        game.Do("click 384 300", "wait 0.2");
+        Assert.Equal(GameState.GameStateType.PlayAgain, game.State);
+        Assert.True(game.Shows("NEXT COURSE") && game.Shows("CLOSE"));
+        game.Click("NEXT COURSE").Do("wait 0.2");
+        Assert.Equal("levelpack2_ios", Application.loadedLevelName);
+        game.NoErrors();
+    }
+
+    [Fact]
+    public void ARoundOnTheLastCourseEndsOnTheMainMenu()
+    {
+        var game = Play.Round(course: 4);
+        Play.Place(game);
+        Play.Shoot(game, 130);
+        game.WaitUntil(() => game.State == GameState.GameStateType.Scoreboard, 8, "holed out");
+        game.Do("wait 0.6", "click 384 300");
+        game.WaitUntil(() => game.State == GameState.GameStateType.HoleOverview, 2, "hole 2");
+        while (GameState.instance.currentHole < 9) Play.SurrenderHole(game);
+        Play.Tap(game);
+        Play.Menu(game, "SURRENDER");
+        game.WaitUntil(() => game.State == GameState.GameStateType.Scoreboard, 2, "the final scoreboard");
+        FinishRound(game);
+        Assert.Equal("mainmenu_ios", Application.loadedLevelName);
+        Assert.Equal(81, LeaderboardDB.LoadLeaderboard(4).GetEntries()[0].Score);
+        game.NoErrors();
+    }
+}
