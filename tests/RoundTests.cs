@@ -94,6 +94,52 @@ public class RoundTests
         FinishRound(game);
         Assert.Equal("mainmenu_ios", Application.loadedLevelName);
         Assert.Equal(81, LeaderboardDB.LoadLeaderboard(4).GetEntries()[0].Score);
+        game.Do("wait 0.6").Click("menu_highscores").Do("wait 0.1");
+        for (int i = 0; i < 3; i++) game.Do("press 600 600", "move 500 600", "move 400 600", "move 300 600", "release 300 600", "wait 1");
+        Assert.True(game.Shows("highscore_number_4_ipad") && game.Shows("Player 1") && game.Shows("81"), game.Screen());
         game.NoErrors();
+    }
+
+    [Fact]
+    public void MusicCarriesOnTheJinglePlaysAtTheEndAndCommentaryNeverOverlaps()
+    {
+        var game = new Session();
+        Music music = game.Find<Music>();
+        game.Click("menu_settings").Do("wait 0.1");
+        game.Do(Session.At("click", game.Shown.Where(d => d.Text == "OFF").ElementAt(1).Rect.center)).Click("BACK");
+
+        Play.Round(game: game);
+        Assert.Same(music, game.Find<Music>());
+        Assert.True(music.audio.isPlaying);
+        AudioSource[] effects = game.Find<SoundGroup>().transform.Cast<Transform>().Select(t => t.gameObject.audio).ToArray();
+        Assert.All(effects, a => Assert.True(a.mute));
+        Play.Tap(game);
+        Play.Menu(game, "SETTINGS");
+        game.Do(Session.At("click", game.Shown.Where(d => d.Text == "ON").ElementAt(1).Rect.center)).Click("BACK");
+        Assert.All(effects, a => Assert.True(!a.mute && a.volume == 1f));
+
+        Play.Place(game);
+        Play.Shoot(game, 130);
+        game.WaitUntil(() => game.State == GameState.GameStateType.InHole, 6, "holed");
+        game.Do("wait 0.6");
+        CommentaryAudio commentary = game.Find<CommentaryAudio>();
+        Assert.True(commentary.holeInOne[0].isPlaying);
+        Assert.Equal(0f, commentary.PlayGoodShootInHole());
+        Assert.DoesNotContain(commentary.goodShootInHole, a => a.isPlaying);
+
+        game.WaitUntil(() => game.State == GameState.GameStateType.Scoreboard, 3, "the scoreboard");
+        game.Do("wait 0.6", "click 384 300");
+        game.WaitUntil(() => game.State == GameState.GameStateType.HoleOverview, 2, "hole 2");
+        while (GameState.instance.currentHole < 9) Play.SurrenderHole(game);
+        Play.Tap(game);
+        Play.Menu(game, "SURRENDER");
+        game.WaitUntil(() => game.State == GameState.GameStateType.Scoreboard, 2, "the final scoreboard");
+        game.Do("wait 0.5");
+        Assert.InRange(music.audio.volume, 0.1f, 0.5f);
+        AudioSource jingle = music.transform.GetChild(0).gameObject.audio;
+        game.WaitUntil(() => jingle.isPlaying, 1, "the jingle");
+        Assert.False(music.audio.isPlaying);
+        game.WaitUntil(() => music.audio.isPlaying, 8, "the music back");
+        Assert.False(jingle.isPlaying);
     }
 }
