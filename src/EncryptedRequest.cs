@@ -63,6 +63,7 @@ public class EncryptedRequest : MonoBehaviour {
 
 										ht ["keyid"] = obj_publicKeys.id;
 										ht ["data"] = encoded;
+										Application.ExternalCall ("sendEncryptedRequest", ht.toJson ());
 
 					}
 

@@ -73,14 +73,29 @@ public static class Play
         game.Click("ingame_menu").Click(button);
     }
 
-    /// <summary>Surrenders the hole and taps the scoreboard: the next player or hole comes up.</summary>
+    /// <summary>Surrenders the hole; unless it ends the round, taps the scoreboard for the next player or hole.</summary>
     public static void SurrenderHole(Session game)
     {
         if (game.State == GameState.GameStateType.HoleOverview) Tap(game);
+        bool last = GameState.instance.currentHole == 9 && GameState.instance.currentPlayer + 1 == new Players().NumberOfPlayers;
         Menu(game, "SURRENDER");
         game.WaitUntil(() => game.State == GameState.GameStateType.Scoreboard, 2, "the scoreboard");
+        if (!last) Next(game);
+    }
+
+    /// <summary>Drops the ball into the cup (the game's own cup trigger takes it from there) and waits for the scoreboard.</summary>
+    public static void IntoCup(Session game)
+    {
+        Ball.rigidbody.velocity = Vector3.zero;
+        Ball.transform.position = Hole.holePosition.position + Vector3.up * 0.02f;
+        game.WaitUntil(() => game.State == GameState.GameStateType.Scoreboard, 4, "the scoreboard");
+    }
+
+    /// <summary>Taps the scoreboard once it takes taps: the next player or hole comes up.</summary>
+    public static void Next(Session game)
+    {
         game.Do("wait 0.6", "click 384 300");
-        game.WaitUntil(() => game.State != GameState.GameStateType.Scoreboard, 5, "the next hole");
+        game.WaitUntil(() => game.State == GameState.GameStateType.HoleOverview, 2, "the next hole");
     }
 
     public static Vector3 Local(Vector3 world) { return Hole.transform.InverseTransformPoint(world); }

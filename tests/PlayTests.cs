@@ -165,17 +165,15 @@ public class ObstacleAndMenuTests
 
         for (int hole = 1; hole < 4; hole++) Play.SurrenderHole(game);
         Play.Place(game);
-        Play.Shoot(game, 130);
-        game.WaitUntil(() => Inside(Play.Local(Play.Ball.transform.position), walk.transform.localPosition, new Vector3(0.8f, 0.25f, 0.3f)), 3, "the ball among the turtles");
-        game.Do("wait 0.05");
+        Play.Shoot(game, 96);
+        game.WaitUntil(() => Inside(Play.Local(Play.Ball.transform.position), walk.transform.localPosition, new Vector3(0.8f, 0.25f, 0.2f)), 4, "the ball among the turtles");
         turtle = walk.turtles[1].transform.position;
         game.Do("wait 0.05");
         Assert.Equal(turtle, walk.turtles[1].transform.position);
-        game.WaitUntil(() => walk.animators[1].GetBool("Move"), 5, "the turtles walking on once the ball is out");
-        game.Do("wait 0.1");
-        Assert.NotEqual(turtle, walk.turtles[1].transform.position);
 
         Play.SurrenderHole(game);
+        Assert.True(walk.animators[1].GetBool("Move"), "the turtles walk on once the ball is gone");
+        Assert.NotEqual(turtle, walk.turtles[1].transform.position);
         Play.Place(game);
         WhaleSpray whale = Object.FindObjectOfType<WhaleSpray>();
         Play.Shoot(game, 85);

@@ -54,10 +54,7 @@ public class RoundTests
         game.WaitUntil(() => game.State == GameState.GameStateType.HoleOverview, 2, "hole 2");
         Assert.Equal(0, GameState.instance.currentPlayer);
         Assert.Equal(2, GameState.instance.currentHole);
-        while (!(GameState.instance.currentHole == 9 && GameState.instance.currentPlayer == 1)) Play.SurrenderHole(game);
-        Play.Tap(game);
-        Play.Menu(game, "SURRENDER");
-        game.WaitUntil(() => game.State == GameState.GameStateType.Scoreboard, 2, "the final scoreboard");
+        while (game.State != GameState.GameStateType.Scoreboard) Play.SurrenderHole(game);
 
         FinishRound(game);
         Assert.Equal(GameState.GameStateType.Leaderboard, game.State);
@@ -87,10 +84,7 @@ public class RoundTests
         game.WaitUntil(() => game.State == GameState.GameStateType.Scoreboard, 8, "holed out");
         game.Do("wait 0.6", "click 384 300");
         game.WaitUntil(() => game.State == GameState.GameStateType.HoleOverview, 2, "hole 2");
-        while (GameState.instance.currentHole < 9) Play.SurrenderHole(game);
-        Play.Tap(game);
-        Play.Menu(game, "SURRENDER");
-        game.WaitUntil(() => game.State == GameState.GameStateType.Scoreboard, 2, "the final scoreboard");
+        while (game.State != GameState.GameStateType.Scoreboard) Play.SurrenderHole(game);
         FinishRound(game);
         Assert.Equal("mainmenu_ios", Application.loadedLevelName);
         Assert.Equal(81, LeaderboardDB.LoadLeaderboard(4).GetEntries()[0].Score);
@@ -130,10 +124,7 @@ public class RoundTests
         game.WaitUntil(() => game.State == GameState.GameStateType.Scoreboard, 3, "the scoreboard");
         game.Do("wait 0.6", "click 384 300");
         game.WaitUntil(() => game.State == GameState.GameStateType.HoleOverview, 2, "hole 2");
-        while (GameState.instance.currentHole < 9) Play.SurrenderHole(game);
-        Play.Tap(game);
-        Play.Menu(game, "SURRENDER");
-        game.WaitUntil(() => game.State == GameState.GameStateType.Scoreboard, 2, "the final scoreboard");
+        while (game.State != GameState.GameStateType.Scoreboard) Play.SurrenderHole(game);
         game.Do("wait 0.5");
         Assert.InRange(music.audio.volume, 0.1f, 0.5f);
         AudioSource jingle = music.transform.GetChild(0).gameObject.audio;

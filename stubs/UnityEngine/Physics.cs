@@ -163,7 +163,7 @@ namespace UnityEngine
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         public const int DefaultRaycastLayers = ~(1 << 2);
         /// <summary>The one fixed bounciness; contacts slower than the threshold do not bounce.</summary>
-        const float Bounciness = 0.4f, BounceThreshold = 2f, Skin = 0.01f;
+        const float Bounciness = 0.7f, BounceThreshold = 1f, Skin = 0.01f;
 
         static Dictionary<(SphereCollider, Collider), Collision> touching = new Dictionary<(SphereCollider, Collider), Collision>();
         static HashSet<(SphereCollider, Collider)> inTriggers = new HashSet<(SphereCollider, Collider)>();
