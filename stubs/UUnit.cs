@@ -19,10 +19,9 @@ public class UUnitAssert
         if (wanted == null ? got != null : !wanted.Equals(got))
             throw new UUnitAssertException((message ?? "Not equal") + ": expected " + wanted + " but was " + got);
     }
-    public static void True(bool value) { True(value, null); }
     public static void True(bool value, string message)
     {
-        if (!value) throw new UUnitAssertException(message ?? "Expected true");
+        if (!value) throw new UUnitAssertException(message);
     }
     public static void IsNotNull(object value) { if (value == null) throw new UUnitAssertException("Expected not null"); }
 }

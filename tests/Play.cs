@@ -98,5 +98,6 @@ public static class Play
         game.WaitUntil(() => game.State == GameState.GameStateType.HoleOverview, 2, "the next hole");
     }
 
-    public static Vector3 Local(Vector3 world) { return Hole.transform.InverseTransformPoint(world); }
+    public static Vector3 Local(Vector3 world) { return Local(Hole.transform, world); }
+    public static Vector3 Local(Transform t, Vector3 world) { return t.localToWorldMatrix.inverse.MultiplyPoint3x4(world); }
 }

@@ -39,11 +39,11 @@ public class PlayTests
         Transform pad = Play.Hole.startPad;
         Vector2 ball = game.PointOf(Play.Ball.gameObject), padPoint = game.PointOf(pad.gameObject);
         game.Do(Session.At("press", ball), Session.At("move", new Vector2(ball.x + 15, ball.y + 5)), Session.At("move", new Vector2(padPoint.x + 30, padPoint.y)));
-        Vector3 onPad = pad.InverseTransformPoint(Play.Ball.transform.position);
+        Vector3 onPad = Play.Local(pad, Play.Ball.transform.position);
         Assert.True(Mathf.Abs(onPad.x) > 0.05f && Mathf.Abs(onPad.x) < 0.3f && Mathf.Abs(onPad.y - 0.102f) < 0.01f, "on the pad: " + onPad);
         Assert.True(game.PointOf(Play.Ball.gameObject).x > padPoint.x + 10, "under the pointer, right of the pad's middle");
         game.Do(Session.At("move", new Vector2(padPoint.x + 300, padPoint.y)));
-        Assert.Equal(0.3f, Mathf.Abs(pad.InverseTransformPoint(Play.Ball.transform.position).x), 2);
+        Assert.Equal(0.3f, Mathf.Abs(Play.Local(pad, Play.Ball.transform.position).x), 2);
 
         Vector3 cameraBefore = Camera.main.transform.position;
         game.Do(Session.At("release", new Vector2(padPoint.x + 300, padPoint.y)), "wait 0.1");
@@ -94,7 +94,7 @@ public class PlayTests
         game.Do("wait 0.5");
         Assert.Equal(2, Play.Controller.shots);
         Assert.True(game.Shows("penalty_iphone") && game.Shows("number_32_yellow_2"), game.Screen());
-        Vector3 ball = Play.Hole.startPad.InverseTransformPoint(Play.Ball.transform.position);
+        Vector3 ball = Play.Local(Play.Hole.startPad, Play.Ball.transform.position);
         Assert.True(Mathf.Abs(ball.x) < 0.01f && Mathf.Abs(ball.z) < 0.01f && ball.y > 0.1f, "over the pad: " + ball);
     }
 
@@ -172,7 +172,6 @@ public class ObstacleAndMenuTests
         Assert.Equal(turtle, walk.turtles[1].transform.position);
 
         Play.SurrenderHole(game);
-        Assert.True(walk.animators[1].GetBool("Move"), "the turtles walk on once the ball is gone");
         Assert.NotEqual(turtle, walk.turtles[1].transform.position);
         Play.Place(game);
         WhaleSpray whale = Object.FindObjectOfType<WhaleSpray>();

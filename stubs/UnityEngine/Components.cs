@@ -54,11 +54,16 @@ namespace UnityEngine
     {
         public Color color = Color.white;
         public Vector2 mainTextureScale = new Vector2(1, 1), mainTextureOffset;
-        readonly Dictionary<string, object> properties = new Dictionary<string, object>();
+        Dictionary<string, object> properties = new Dictionary<string, object>();
 
         public void SetFloat(string property, float value) { properties[property] = value; }
         public void SetColor(string property, Color value) { properties[property] = value; }
-        internal Material Copy() { var m = (Material)MemberwiseClone(); return m; }
+        internal Material Copy()
+        {
+            var m = (Material)MemberwiseClone();
+            m.properties = new Dictionary<string, object>(properties);
+            return m;
+        }
     }
 
     public class Renderer : Component
@@ -71,7 +76,6 @@ namespace UnityEngine
         public Material material
         {
             get { return instanceMaterial ?? (instanceMaterial = sharedMaterial.Copy()); }
-            set { instanceMaterial = value; }
         }
     }
 
@@ -92,7 +96,6 @@ namespace UnityEngine
     public sealed class MeshFilter : Component
     {
         public Mesh sharedMesh;
-        public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
     }
 
     public sealed class Light : Behaviour { }
@@ -111,7 +114,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
     }
 
     public sealed class AudioClip : Object

@@ -147,7 +147,6 @@ namespace UnityEngine
         /// <summary>Which skin's style this is (or was copied from), for the host's printout.</summary>
         internal string origin;
         public Font font;
-        public int fontSize;
         public bool wordWrap;
         public TextAnchor alignment;
         public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(), focused = new GUIStyleState();
@@ -156,13 +155,13 @@ namespace UnityEngine
         public GUIStyle() { }
         public GUIStyle(GUIStyle other)
         {
-            name = other.name; origin = other.origin; font = other.font; fontSize = other.fontSize; wordWrap = other.wordWrap; alignment = other.alignment;
+            name = other.name; origin = other.origin; font = other.font; wordWrap = other.wordWrap; alignment = other.alignment;
             normal = other.normal.Copy(); hover = other.hover.Copy(); active = other.active.Copy(); focused = other.focused.Copy();
             border = Copy(other.border); padding = Copy(other.padding); overflow = Copy(other.overflow);
         }
         static RectOffset Copy(RectOffset o) { return new RectOffset(o.left, o.right, o.top, o.bottom); }
 
-        /// <summary>Plain fixed metrics: a character is 0.55 of the font size wide.</summary>
+        /// <summary>Plain fixed metrics: a character is 0.55 of the font's size wide.</summary>
         public void CalcMinMaxWidth(GUIContent content, out float minWidth, out float maxWidth)
         {
             int length = content.text == null ? 0 : content.text.Length;
@@ -171,7 +170,7 @@ namespace UnityEngine
         /// <summary>One line of 1.2 times the font size.</summary>
         public float CalcHeight(GUIContent content, float width) { return Size * 1.2f + padding.top + padding.bottom; }
 
-        int Size { get { return fontSize > 0 ? fontSize : font != null ? font.size : 16; } }
+        int Size { get { return font != null ? font.size : 16; } }
     }
 
     public sealed class GUISkin : Object

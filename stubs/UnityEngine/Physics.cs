@@ -114,8 +114,8 @@ namespace UnityEngine
 
     public sealed class Rigidbody : Component
     {
-        public float mass = 1, drag, angularDrag = 0.05f;
-        public bool useGravity = true, isKinematic;
+        public float mass = 1, drag;
+        public bool isKinematic;
         public Vector3 angularVelocity;
         Vector3 linearVelocity, force;
         bool sleeping;
@@ -137,17 +137,16 @@ namespace UnityEngine
 
         internal void Integrate(float dt)
         {
-            if (useGravity) linearVelocity += Physics.gravity * dt;
+            linearVelocity += Physics.gravity * dt;
             linearVelocity += force / mass * dt;
             force = Vector3.zero;
             linearVelocity *= Math.Max(0, 1 - drag * dt);
-            angularVelocity *= Math.Max(0, 1 - angularDrag * dt);
         }
     }
 
     public struct ContactPoint
     {
-        public Vector3 point, normal;
+        public Vector3 normal;
     }
 
     public class Collision
@@ -242,7 +241,7 @@ namespace UnityEngine
             return new Collision
             {
                 gameObject = other.gameObject, collider = other, relativeVelocity = body.velocity,
-                contacts = new[] { new ContactPoint { point = point, normal = normal } }
+                contacts = new[] { new ContactPoint { normal = normal } }
             };
         }
 
