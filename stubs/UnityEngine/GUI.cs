@@ -289,7 +289,7 @@ namespace UnityEngine
     }
 
     /// <summary>Writes blank (transparent) PNG images.</summary>
-    public static class Png
+    internal static class Png
     {
         public static byte[] Blank(int width, int height)
         {

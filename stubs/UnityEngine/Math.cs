@@ -159,7 +159,6 @@ namespace UnityEngine
 
         internal Num.Quaternion N { get { return new Num.Quaternion(x, y, z, w); } }
         internal static Quaternion From(Num.Quaternion q) { return new Quaternion(q.X, q.Y, q.Z, q.W); }
-        public override string ToString() { return string.Format(Mathf.Invariant, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
     }
 
     /// <summary>Column-vector 4x4 matrix, held as its transpose in a System.Numerics matrix.</summary>
