@@ -69,7 +69,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Material sharedMaterial = new Material();
+        internal Material sharedMaterial = new Material();
         internal Material instanceMaterial;
 
         /// <summary>This renderer's own copy of the shared material, made on first use.</summary>

@@ -62,13 +62,11 @@ namespace UnityEngine
             scrollDelta = requestedScroll;
             requestedScroll = Vector2.zero;
             if (frameEvent == null && (scrollDelta.x != 0 || scrollDelta.y != 0)) frameEvent = EventType.ScrollWheel;
-            touchPosition = position;
             wasHeld = held;
             lastPosition = position;
         }
 
         static bool GetMouseButtonDownFlag, GetMouseButtonUpFlag, moved;
-        static Vector3 touchPosition;
 
         public static Vector3 mousePosition { get { return position; } }
         public static bool GetMouseButton(int button) { return button == 0 && held; }
@@ -84,7 +82,7 @@ namespace UnityEngine
                 if (!held && !GetMouseButtonUpFlag) return new Touch[0];
                 TouchPhase phase = GetMouseButtonDownFlag ? TouchPhase.Began : GetMouseButtonUpFlag ? TouchPhase.Ended
                     : moved ? TouchPhase.Moved : TouchPhase.Stationary;
-                return new[] { new Touch { position = touchPosition, phase = phase } };
+                return new[] { new Touch { position = position, phase = phase } };
             }
         }
     }
