@@ -108,6 +108,15 @@ public class NewGameTests
 
         game.Click("BACK").Do("wait 0.3");
         Assert.True(game.Shows("preview_thepark"));
+
+        // Course taps over where toggle "1" and the second name lie once the players show: neither took the press.
+        game.Do("click 384 350", "wait 0.1");
+        Assert.True(game.Shows("START"));
+        game.Click("BACK").Do("wait 0.3", "click 384 550", "wait 0.1");
+        Assert.DoesNotContain("keyboard \"", game.Screen());
+        players = new Players();
+        Assert.Equal(3, players.NumberOfPlayers);
+        Assert.Equal("Bartholomew the ", players.GetPlayerName(1));
     }
 
     [Fact]

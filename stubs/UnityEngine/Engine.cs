@@ -188,14 +188,14 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the message on every live behaviour that has it, starting any not started yet.</summary>
-        internal static void Broadcast(string message, Action before = null)
+        internal static void Broadcast(string message, Action<Behaviour> before = null)
         {
             foreach (Behaviour b in Live())
             {
                 if (!b.enabled || b.destroyed || Find(b.GetType(), message) == null) continue;
                 EnsureStarted(b);
                 if (!b.enabled || b.destroyed) continue;
-                if (before != null) before();
+                if (before != null) before(b);
                 SendMessage(b, message);
             }
         }

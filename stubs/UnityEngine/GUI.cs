@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): immediate-mode GUI, styles, skins, textures, fonts,
 // the on-screen keyboard and Resources.Load. Nothing is drawn: during Repaint each control records
 // what it shows (text or texture name, rect in screen pixels after GUI.matrix, colour) for the
-// host to print. A button fires on MouseUp when the press began inside the same rect.
+// host to print. A button fires on MouseUp, inside its rect, only when it took the press (the hot control).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,12 +42,19 @@ namespace UnityEngine
         public static int depth;
 
         static List<DrawItem> drawing = new List<DrawItem>();
+        /// <summary>The component whose OnGUI runs, and the buttons it drew so far in this event.</summary>
+        static Behaviour owner;
+        static int controls;
+        /// <summary>The button that took the press: its component and its place in that component's order of buttons.</summary>
+        static Behaviour hotOwner;
+        static int hotControl = -1;
         /// <summary>Host: what the last Repaint showed, in drawing order.</summary>
         public static IReadOnlyList<DrawItem> Drawn { get; private set; }
 
         internal static void Reset()
         {
             drawing = new List<DrawItem>(); Drawn = drawing; Event.current = null;
+            hotOwner = null; hotControl = -1;
             TouchScreenKeyboard.Current = null;
             Resources.Clear();
         }
@@ -61,16 +68,19 @@ namespace UnityEngine
             foreach (EventType type in events)
             {
                 if (type == EventType.Repaint) drawing = repaint;
+                if (type == EventType.MouseDown) { hotOwner = null; hotControl = -1; }
                 Event.current = new Event { type = type, delta = type == EventType.ScrollWheel ? Input.scrollDelta : Vector2.zero };
                 Engine.Broadcast("OnGUI", BeforeOnGUI);
+                if (type == EventType.MouseUp) { hotOwner = null; hotControl = -1; }
             }
             Event.current = null;
             Drawn = repaint;
             drawing = new List<DrawItem>();
         }
 
-        static void BeforeOnGUI()
+        static void BeforeOnGUI(Behaviour b)
         {
+            owner = b; controls = 0;
             matrix = Matrix4x4.identity;
             color = contentColor = Color.white;
             depth = 0;
@@ -86,7 +96,7 @@ namespace UnityEngine
 
         static void Record(string kind, string text, Rect position, GUIStyle style = null)
         {
-            if (Repainting && (!string.IsNullOrEmpty(text) || (kind == "box" && style != null && style.origin != null)))
+            if (Repainting && (!string.IsNullOrEmpty(text) || kind == "button" || (kind == "box" && style != null && style.origin != null)))
                 drawing.Add(new DrawItem { Kind = kind, Text = text ?? string.Empty, Rect = ToScreen(position), Color = color * contentColor, Style = style == null ? null : style.origin });
         }
 
@@ -115,11 +125,11 @@ namespace UnityEngine
                 : content.image != null ? content.image.name
                 : style != null ? Name(style.normal.background) : null;
             Record("button", shown, position, style);
-            if (Event.current == null || Event.current.type != EventType.MouseUp) return false;
-            Matrix4x4 inverse = matrix.inverse;
-            Vector3 down = inverse.MultiplyPoint3x4(new Vector3(Input.pressPosition.x, Screen.height - Input.pressPosition.y));
-            Vector3 up = inverse.MultiplyPoint3x4(new Vector3(Input.mousePosition.x, Screen.height - Input.mousePosition.y));
-            return position.Contains(down) && position.Contains(up);
+            int id = controls++;
+            if (Event.current == null) return false;
+            Vector3 mouse = matrix.inverse.MultiplyPoint3x4(new Vector3(Input.mousePosition.x, Screen.height - Input.mousePosition.y));
+            if (Event.current.type == EventType.MouseDown && hotControl < 0 && position.Contains(mouse)) { hotOwner = owner; hotControl = id; }
+            return Event.current.type == EventType.MouseUp && hotControl == id && ReferenceEquals(hotOwner, owner) && position.Contains(mouse);
         }
     }
 

@@ -24,8 +24,6 @@ namespace UnityEngine
         static KeyCode frameKey;
         internal static EventType? frameEvent;
         internal static Vector2 scrollDelta;
-        /// <summary>Where the current press began, in the engine's screen coordinates.</summary>
-        internal static Vector3 pressPosition;
 
         internal static void Reset()
         {
@@ -52,7 +50,7 @@ namespace UnityEngine
             frameEvent = null;
             GetMouseButtonDownFlag = held && !wasHeld;
             GetMouseButtonUpFlag = !held && wasHeld;
-            if (GetMouseButtonDownFlag) { frameEvent = EventType.MouseDown; pressPosition = position; }
+            if (GetMouseButtonDownFlag) frameEvent = EventType.MouseDown;
             else if (GetMouseButtonUpFlag) frameEvent = EventType.MouseUp;
             else if (held && position != lastPosition) frameEvent = EventType.MouseDrag;
             moved = position != lastPosition;
