@@ -52,8 +52,13 @@ public class Host
     public void Run(TextReader input)
     {
         string line;
-        while ((line = input.ReadLine()) != null && Execute(line)) { }
+        while ((line = input.ReadLine()) != null)
+            if (!Execute(line)) return;
+        Quit();
     }
+
+    /// <summary>What the engine does when the application quits: PlayerPrefs are saved.</summary>
+    public void Quit() { PlayerPrefs.Save(); }
 
     /// <summary>Runs one command; false once the command is quit.</summary>
     public bool Execute(string line)
@@ -80,7 +85,7 @@ public class Host
                 break;
             case "wait": Wait(number(1)); break;
             case "screen": output.Write(Screen()); break;
-            case "quit": return false;
+            case "quit": Quit(); return false;
             default: output.WriteLine("unknown command: " + words[0]); break;
         }
         return true;

@@ -15,7 +15,13 @@ public class MenuTests
         foreach (string shown in new[] { "logo", "v1.4.1", "NEW GAME", "menu_instructions", "menu_more_games", "menu_highscores", "menu_settings" })
             Assert.True(game.Shows(shown), shown + "\n" + game.Screen());
         Assert.Contains("Analytics screen \"minigolf - mainmenu_ios\"", game.Out.ToString());
+        Assert.Contains("\"App Launched First Time\"", game.Out.ToString());
         game.NoErrors();
+
+        game.Do("quit");
+        string again = new Session(game.PrefsFile).Out.ToString();
+        Assert.Contains("\"App Launched\"", again);
+        Assert.DoesNotContain("First Time", again);
     }
 
     [Fact]
