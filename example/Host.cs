@@ -85,10 +85,24 @@ public class Host
                 break;
             case "wait": Wait(number(1)); break;
             case "screen": output.Write(Screen()); break;
+            case "pagekey": PageKey(words.Skip(1).ToArray()); break;
             case "quit": Quit(); return false;
             default: output.WriteLine("unknown command: " + words[0]); break;
         }
         return true;
+    }
+
+    /// <summary>The hosting page's part: one encryption key (its id and its bytes in base64) handed to
+    /// the scene's EncryptedRequest, which sends what waits in its queue.</summary>
+    void PageKey(string[] idAndKey)
+    {
+        EncryptedRequest requests = UnityEngine.Object.FindObjectOfType<EncryptedRequest>();
+        byte[] key = null;
+        try { if (idAndKey.Length == 2) key = Convert.FromBase64String(idAndKey[1]); }
+        catch (FormatException) { }
+        if (requests == null) output.WriteLine("no EncryptedRequest in this scene");
+        else if (key == null || key.Length == 0) output.WriteLine("pagekey takes an id and a key in base64");
+        else requests.AddEncryptionKeys(new List<KeyContainer> { new KeyContainer(idAndKey[0], key) });
     }
 
     /// <summary>Moves the mouse (pixels, origin top-left) and runs one frame.</summary>

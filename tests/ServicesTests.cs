@@ -145,15 +145,16 @@ public class ServicesTests
         Assert.DoesNotContain("ExternalCall sendEncryptedRequest", game.Out.ToString());
 
         byte[] key1 = Encoding.ASCII.GetBytes("first-key"), key2 = Encoding.ASCII.GetBytes("second key!");
-        requests.AddEncryptionKeys(new List<KeyContainer> { new KeyContainer("k1", key1), new KeyContainer("k2", key2) });
+        game.Do("pagekey k1 " + Convert.ToBase64String(key1), "pagekey k2 not-base64!", "pagekey k2 " + Convert.ToBase64String(key2));
+        Assert.Contains("pagekey takes an id and a key in base64", game.Out.ToString());
         Assert.Equal(1, requests.GetNumberOfEncryptionKeys());
         string line = game.Out.ToString().Split('\n').Single(l => l.StartsWith("ExternalCall sendEncryptedRequest"));
         Hashtable request = Json(line);
-        Assert.Equal("k2", request["keyid"]);
+        Assert.Equal("k1", request["keyid"]);
 
         byte[] secret = (byte[])typeof(EncryptedRequest).GetField("SECRET_KEY", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(requests);
         byte[] data = Convert.FromBase64String((string)request["data"]);
-        byte[] plain = data.Select((b, i) => (byte)(b ^ key2[i % key2.Length] ^ secret[i % secret.Length])).ToArray();
+        byte[] plain = data.Select((b, i) => (byte)(b ^ key1[i % key1.Length] ^ secret[i % secret.Length])).ToArray();
         byte[] json = plain.Take(plain.Length - 4).ToArray();
         Hashtable sent = MiniJsonExtensions.hashtableFromJson(Encoding.UTF8.GetString(json));
         Assert.Equal("assignSpigos", sent["type"]);
