@@ -44,6 +44,7 @@ public class InGameShop : MonoBehaviour {
 
 	private void Purchased( Transaction transaction ) {
 		Unlock( transaction );
+		ReportTransaction( transaction );
 		selectLevel.SetWaitState( false );
 	}
 
@@ -64,7 +65,10 @@ public class InGameShop : MonoBehaviour {
 		BuyLevel.GetBuyLevel().SetLevelBought( levelIndex );
 		PlayerPrefs.Save();
 		selectLevel.UnlockLevel( levelIndex );
+	}
 
+	/// <summary>Only a purchase is reported: a restore brings back what was paid and counted before.</summary>
+	private void ReportTransaction( Transaction transaction ) {
 		Product product;
 		products.TryGetValue( transaction.productIdentifier, out product );
 		GoogleAnalytics analytics = FindObjectOfType<GoogleAnalytics>();

@@ -72,6 +72,9 @@ public class NewGameTests
         Assert.False(game.Shows("Unavailable"));
         Assert.Contains("Analytics transaction T1", game.Out.ToString());
         Assert.Contains("Analytics item T1", game.Out.ToString());
+        string reported = game.Out.ToString();
+        game.Click("RESTORE").Do("wait 0.1");
+        Assert.DoesNotContain("Analytics transaction", game.Out.ToString().Substring(reported.Length));
 
         game.Do("click 384 350", "wait 0.1");
         Assert.True(game.Shows("START"));
