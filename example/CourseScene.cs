@@ -1,7 +1,8 @@
 // The course scenes (levelpack1_ios to levelpack4_ios): nine placeholder holes from one generator,
 // the terrain under them, the ball, cameras, controller, HUD and sounds. A hole runs from its start
 // pad towards -z to a cup 0.3 wide and 0.2 deep; its far end is open, so a ball that misses the
-// cup can roll off onto the terrain. One of each obstacle stands on holes 2 to 7.
+// cup can roll off onto the terrain. One of each obstacle stands on holes 2 to 7 (hole 7's no-sleep
+// zone on the crest of a hump).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -205,7 +206,19 @@ public static partial class Scenes
                 zone.windForce = 3;
                 break;
             case 7:
-                GameObject noSleep = Go("NoSleepZone", t, new Vector3(0.5f, 0.1f, 0));
+                // The zone lies on the crest of a low hump across the green: two boxes sloping down to either
+                // side, their lower ends under the green. A ball may slow down on the crest but rolls on off it.
+                const float crest = 0.05f, run = 0.5f;
+                float slope = Mathf.Atan2(crest, run) * Mathf.Rad2Deg, length = new Vector2(run, crest).magnitude + 0.1f;
+                foreach (float side in new[] { 1f, -1f })
+                {
+                    Quaternion tilt = Quaternion.Euler(side * slope, 0, 0);
+                    Vector3 top = new Vector3(0, crest, 0) + tilt * new Vector3(0, 0, side * length / 2);
+                    GameObject half = Solid(side > 0 ? "Hump_near" : "Hump_far", t, top - tilt * new Vector3(0, 0.1f, 0), new Vector3(GreenWidth, 0.2f, length), GreenLayer);
+                    half.transform.localRotation = tilt;
+                    hole.obstacles.Add(half.transform);
+                }
+                GameObject noSleep = Go("NoSleepZone", t, new Vector3(0.5f, crest + 0.1f, 0));
                 Trigger<SphereCollider>(noSleep).radius = 0.25f;
                 noSleep.AddComponent<NoSleepZone>();
                 break;

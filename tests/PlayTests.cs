@@ -189,14 +189,13 @@ public class ObstacleAndMenuTests
         Play.Place(game);
         Play.Shoot(game, 70);
         game.WaitUntil(() => game.State == GameState.GameStateType.Shoot, 1, "the stroke");
-        Transform zone = Object.FindObjectOfType<NoSleepZone>().transform;
-        Rigidbody body = Play.Ball.rigidbody;
-        body.velocity = Vector3.zero;
-        Play.Ball.transform.position = zone.position;
-        game.Do("wait 2");
+        NoSleepZone zone = Object.FindObjectOfType<NoSleepZone>();
+        Play.Ball.rigidbody.velocity = Vector3.zero;
+        Play.Ball.transform.position = zone.transform.position;
+        game.Do("wait 0.6");
         Assert.Equal(GameState.GameStateType.Shoot, game.State);
-        Play.Ball.transform.position = zone.position - new Vector3(1f, 0, 0);
-        game.WaitUntil(() => game.State == GameState.GameStateType.Aiming, 2, "rest outside the zone");
+        game.WaitUntil(() => game.State == GameState.GameStateType.Aiming, 4, "the ball rolled off the zone's hump to rest");
+        Assert.False(zone.IsInside());
         game.NoErrors();
     }
 
