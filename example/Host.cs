@@ -58,7 +58,7 @@ public class Host
     }
 
     /// <summary>What the engine does when the application quits: PlayerPrefs are saved.</summary>
-    public void Quit() { PlayerPrefs.Save(); }
+    void Quit() { PlayerPrefs.Save(); }
 
     /// <summary>Runs one command; false once the command is quit.</summary>
     public bool Execute(string line)

@@ -45,7 +45,7 @@ namespace UnityEngine
         /// <summary>The component whose OnGUI runs, and the buttons it drew so far in this event.</summary>
         static Behaviour owner;
         static int controls;
-        /// <summary>The button that took the press: its component and its place in that component's order of buttons.</summary>
+        /// <summary>The button that took the last press: its component and its place in that component's order of buttons.</summary>
         static Behaviour hotOwner;
         static int hotControl = -1;
         /// <summary>Host: what the last Repaint showed, in drawing order.</summary>
@@ -54,7 +54,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             drawing = new List<DrawItem>(); Drawn = drawing; Event.current = null;
-            hotOwner = null; hotControl = -1;
             TouchScreenKeyboard.Current = null;
             Resources.Clear();
         }
@@ -71,7 +70,6 @@ namespace UnityEngine
                 if (type == EventType.MouseDown) { hotOwner = null; hotControl = -1; }
                 Event.current = new Event { type = type, delta = type == EventType.ScrollWheel ? Input.scrollDelta : Vector2.zero };
                 Engine.Broadcast("OnGUI", BeforeOnGUI);
-                if (type == EventType.MouseUp) { hotOwner = null; hotControl = -1; }
             }
             Event.current = null;
             Drawn = repaint;
