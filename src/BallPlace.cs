@@ -98,7 +98,7 @@ public class BallPlace : MonoBehaviour {
 		// With no surface of this hole under the pointer, the ball snaps to the nearest edge of
 		// the start pad.
 		if (!flag) {
-			transform.position = FindBallTargetInScreenSpace(mousePos + placeBallOffset);
+			transform.position = FindBallTargetInScreenSpace(mousePos);
 		}
 	}
 	

@@ -63,7 +63,7 @@ public class CameraRotation : MonoBehaviour
             float targetCameraRotation = GetCameraRotationScoreboard(0f);
             if (targetCameraRotation != 0f)
             {
-                cameraController.RotatePolarAngles(targetCameraRotation);
+                cameraController.RotatePolarAngles(targetCameraRotation * Time.deltaTime);
             }
         }
         else

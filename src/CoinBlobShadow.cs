@@ -63,7 +63,7 @@ public class CoinBlobShadow : MonoBehaviour
 		
 		if (child.renderer.enabled)  {
 				float diffOffsetY = (transform.position.y + shadowLocalPosition.y) - collisionPoint.y;
-				float dist = diffOffsetY * raycastDirectionDotDown;
+				float dist = diffOffsetY / raycastDirectionDotDown;
 				child.transform.position = transform.position +shadowLocalPosition + raycastDirection * dist;
 				// make it blur, when nr ays are far away
 				float alpha = 1-diffOffsetY / maxLength;

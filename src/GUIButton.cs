@@ -46,9 +46,8 @@ public class GUIButton : GUIComponent
                 position.y += (float)this.ClickMoveOffsetY;
             }
             Color contentColor = GUI.contentColor;
+            Color color = GUI.color;
             GUI.contentColor = this.ContentColor;
-            // GUI.color is set but never restored here, so it carries over to whatever renders
-            // next.
             GUI.color = this.LabelColor;
             bool flag;
             if (LabelTexture != null)
@@ -65,6 +64,7 @@ public class GUIButton : GUIComponent
                 this.ButtonListener(ClickID ?? Label);
             }
             GUI.contentColor = contentColor;
+            GUI.color = color;
         }
     }
 

@@ -94,8 +94,8 @@ public class GUITextureNumber : GUIComponent
     {
         this.currentNumber.Clear();
         // Peels digits from the lowest end and inserts each at the front, so 305 becomes textures
-        // 3, 0, 5. A value of 0 yields no digits and draws nothing.
-        for (int i = this.number; i > 0; i /= 10)
+        // 3, 0, 5. A value of 0 yields the single digit 0.
+        for (int i = this.number; i > 0 || (i == 0 && this.currentNumber.Count == 0); i /= 10)
         {
             int index = i % 10;
             this.currentNumber.Insert(0, this.textures[(int)this.numberColor][index]);

@@ -67,6 +67,7 @@ public class GUIToggleButton : GUIComponent
         {
             position.y += 2f;
         }
+        Color color = GUI.color;
         GUI.color = LabelColor;
         bool flag = this.ButtonGroup.selectedButton == this;
         // The selected style is chosen by identity with the group's selectedButton.
@@ -88,6 +89,7 @@ public class GUIToggleButton : GUIComponent
                 this.ButtonListener(clickId ?? Label);
             }
         }
+        GUI.color = color;
     }
 
     private bool IsButtonPressed()

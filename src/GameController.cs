@@ -228,6 +228,7 @@ public class GameController : MonoBehaviour {
 					lastHoleInOne = true;
 				} else {
 					lastHoleInOne = false;
+					aceCount = 0;
 				}
 
 				if (holeScore == MAX_NUMBER_OF_SHOTS) {

@@ -95,7 +95,7 @@ public class GoogleAnalytics : MonoBehaviour {
             }
     }
 
-    void Destroy ()
+    void OnDestroy ()
     {
         Debug.Log ("Stop google tracking");
         analytics.StopSession ();

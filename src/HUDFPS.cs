@@ -22,7 +22,7 @@ public class HUDFPS : MonoBehaviour {
 		timeleft -= Time.deltaTime;
 		// Each frame adds timeScale/deltaTime. A deltaTime of 0.02 at timeScale 1 adds 50, and a
 		// paused game adds 0.
-		accum += Time.timeScale/Time.deltaTime;
+		accum += Time.deltaTime > 0 ? Time.timeScale/Time.deltaTime : 0;
 		++frames;
  
 		// Interval ended - update GUI text and start new interval

@@ -116,8 +116,8 @@ public class HoleInfoTopHUD : GUITransform {
 			rect.height *= 0.75f;	
 			holeInfoPlayer.Position = rect;
 			Rect rect2 = new Rect(rect);
-			// The second line sits below the player line; its offset is divided by Scale.
-			rect2.y += rect.height / GUIScreen.Scale;
+			// The second line sits directly below the player line.
+			rect2.y += rect.height;
 			holeInfo.Position = rect2;
 			// Moves the bar up by its own bottom edge, fully off screen.
 			visibleOffset = -rect2.y-rect2.height;

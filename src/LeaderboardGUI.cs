@@ -54,6 +54,7 @@ public class LeaderboardGUI : MonoBehaviour
 
     private void OnEnable()
     {
+        mouseClickValidAfter = mouseClickDelay + Time.time;
         moveLeftRight.enabled = true;
     }
 

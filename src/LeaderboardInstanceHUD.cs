@@ -297,9 +297,10 @@ public class LeaderboardInstanceHUD : GUIGroup
         }
         
         // Row index × row height below the first row. The box is 10 units wider on each side than
-        // the table and is inserted at 0, so it draws behind the text.
+        // the table and is inserted at 0 of the table's group, so it draws behind the text and
+        // hides with it.
         highlightBox.Position = new Rect(-PADDING_X, offsetYNames + index * height, WIDTH + (2 * PADDING_X), height);
-        Insert(0, highlightBox);
+        guiGroup.Insert(0, highlightBox);
     }
 
     private void showLine(float y, string[] txts, float[] positionX, float[] widths, GUIStyle[] skins, int shadowWidth)

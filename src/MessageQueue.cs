@@ -117,6 +117,8 @@ public class MessageQueue : GUIComponent
     public IEnumerator MessageAnimation()
     {
         Pair<Message, MessageQueue.OnMessageHide> currentsMessageDetails = messageQueue[0];
+        // A discard ends only the message on screen, so each message starts with the flag cleared.
+        discardMessage = false;
 
         if (currentsMessageDetails.first.text != null)
         {
@@ -163,8 +165,7 @@ public class MessageQueue : GUIComponent
         {
             currentsMessageDetails.second();
         }
-        // The count is checked because DiscardMessageAndClearQueue may already have emptied the
-        // list while this animation was running.
+        // DiscardMessageAndClearQueue keeps this message at the head, so it is the one removed.
         if (messageQueue.Count > 0)
         {
             messageQueue.RemoveAt(0);
@@ -182,12 +183,15 @@ public class MessageQueue : GUIComponent
     }
 
     /// <summary>
-    /// Clears pending messages and ends the current one early. The message on screen still slides
-    /// out and runs its callback.
+    /// Clears pending messages and ends the current one early. The message on screen stays at the
+    /// head, so it still slides out, runs its callback and chains any message added meanwhile.
     /// </summary>
     public void DiscardMessageAndClearQueue()
     {
-        messageQueue.Clear();
+        if (messageQueue.Count > 1)
+        {
+            messageQueue.RemoveRange(1, messageQueue.Count - 1);
+        }
         DiscardMessage();
     }
 }

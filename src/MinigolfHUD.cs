@@ -581,6 +581,7 @@ public class MinigolfHUD : MonoBehaviour
         holeInfoTopHUDTransform.Scale = scale;
         dialogTransform.Scale = scale;
         holeInfoHUDTransform.Scale = scale;
+        scoreboardHUDTransform.Scale = scale;
         messageQueueTransform.Scale = scale;
     }
 

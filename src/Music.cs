@@ -56,14 +56,14 @@ public class Music : MonoBehaviour {
 
     /// <summary>
     /// Fades out over 1 s, plays the jingle, waits 7.5 s, then fades in over 1 s. Both ramps scale
-    /// DEFAULT_VOLUME, e.g. halfway through a ramp the volume is 0.325.
+    /// the music volume, e.g. halfway through a ramp at 0.65 the volume is 0.325.
     /// </summary>
     IEnumerator PlayJingleCoroutine() {
         // Fade to zero during 1s
         if (volume > 0f) {
             float time = 0;
             while (time < 1f) {
-                audioSource.volume = (1f - time) * DEFAULT_VOLUME;
+                audioSource.volume = (1f - time) * volume;
                 yield return 0;
                 time += Time.deltaTime;
             }
@@ -88,11 +88,11 @@ public class Music : MonoBehaviour {
             audioSource.Play();
             float time = 0;
             while (time < 1f) {
-                audioSource.volume = time * DEFAULT_VOLUME;
+                audioSource.volume = time * volume;
                 yield return 0;
                 time += Time.deltaTime;
             }
-            audioSource.volume = DEFAULT_VOLUME;
+            audioSource.volume = volume;
         }
 
         yield return 0; 

@@ -24,8 +24,9 @@ public class SaveScenePng : MonoBehaviour {
 	public IEnumerator readPixels() {
 		int ssn = 0;
 		Texture2D sshot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);		
+		// The frame is read only once it has been rendered.
+		yield return new WaitForEndOfFrame();
 		sshot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0, false);
-		yield return null;
         sshot.Apply();
 		byte[] pngShot = sshot.EncodeToPNG();
 		Destroy(sshot);

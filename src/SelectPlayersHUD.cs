@@ -234,7 +234,7 @@ public class SelectPlayersHUD : GUIGroup {
          this.keyboard = TouchScreenKeyboard.Open( this.guiButtons[ index ].Label, TouchScreenKeyboardType.ASCIICapable, false, false, false, false );
       } else {
          this.guiButtons[ this.selectedNameIndex ].GuiStyle = this.playerName;
-         this.keyboard.text = this.guiButtons[ index ].Label;
+         this.keyboard.text = players.GetPlayerName( index );
       }
       this.selectedNameIndex = index;
       // Resets every label to its stored name, removing a blinking cursor left on the previous

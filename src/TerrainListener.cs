@@ -38,7 +38,7 @@ public class TerrainListener : MonoBehaviour {
 			ballRigidBody.velocity = v;
 			
 			const float ogvTime = 3.0f;
-			if (soundFx != null && timeOnLastCollision < Time.time + ogvTime) {
+			if (soundFx != null && timeOnLastCollision + ogvTime < Time.time) {
 				soundFx.Play();
 				timeOnLastCollision = Time.time;
 			}

@@ -100,6 +100,13 @@ public class NewGameTests
         game.Do("done", "wait 0.1");
         Assert.True(game.Shows("Bartholomew the "));
 
+        // A tap on the name being edited while the cursor shows does not take the cursor into the name.
+        Rect first = game.Item("Player 1").Rect;
+        game.Do(Session.At("click", first.center));
+        game.WaitUntil(() => game.Shows("Player 1|"), 2, "the cursor");
+        game.Do(Session.At("click", first.center), "done", "wait 0.1");
+        Assert.True(game.Shows("Player 1"), game.Screen());
+
         Rect third = game.Item("Player 3").Rect;
         game.Do(Session.At("click", new Vector2(600, third.center.y)), "done", "wait 0.1");
         Assert.Equal(string.Empty, PlayerPrefs.GetString("PlayerName3"));

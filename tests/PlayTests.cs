@@ -54,6 +54,30 @@ public class PlayTests
         Assert.Equal(1, Play.Controller.shots);
         game.Do("wait 0.5");
         Assert.True(game.Shows("number_32_green_1") && game.Shows("strokes_ipad"), game.Screen());
+
+        // Grabbed above its middle, the ball keeps that offset once the pointer leaves the pad: it
+        // goes to the edge beside the pointer, not to the pad's corner.
+        Play.SurrenderHole(game);
+        Play.Tap(game);
+        game.WaitUntil(() => game.State == GameState.GameStateType.PlaceBall, 2, "placing");
+        pad = Play.Hole.startPad;
+        ball = game.PointOf(Play.Ball.gameObject);
+        padPoint = game.PointOf(pad.gameObject);
+        game.Do(Session.At("press", new Vector2(ball.x, ball.y - 10)), Session.At("move", new Vector2(padPoint.x + 216, padPoint.y - 31)));
+        onPad = Play.Local(pad, Play.Ball.transform.position);
+        Assert.True(Mathf.Abs(Mathf.Abs(onPad.x) - 0.3f) < 0.01f && Mathf.Abs(onPad.z) < 0.25f, "beside the pointer: " + onPad);
+    }
+
+    [Fact]
+    public void OnAScaledScreenTheHoleLineSitsBelowThePlayerLine()
+    {
+        var game = new Session(width: 1536, height: 2048);
+        game.Click("NEW GAME").Do("wait 1", "click 768 700", "wait 0.1").Click("2").Click("START");
+        game.WaitUntil(() => Application.loadedLevelName == "levelpack1_ios" && game.State == GameState.GameStateType.HoleOverview, 5, "the course");
+        Play.Tap(game);
+        game.Do("wait 1");
+        Rect player = game.Item("Player 1").Rect, hole = game.Item("Hole 1 out of 9").Rect;
+        Assert.Equal(player.yMax, hole.y, 1);
     }
 
     [Fact]
@@ -90,12 +114,46 @@ public class PlayTests
         game.Do("wait 0.5");
         Assert.True(game.Shows("out_of_bounds_iphone"));
         Assert.Contains("lanrivo.minigolf.fore", game.Out.ToString());
+        // Within three seconds the terrain sound plays once, however often the ball lands.
+        Assert.Contains("sound \"terrain_hit\"", game.Screen());
+        game.Do("wait 1");
+        Play.Ball.transform.position += Vector3.up * 0.2f;
+        game.Do("wait 0.3");
+        Assert.DoesNotContain("sound \"terrain_hit\"", game.Screen());
         game.WaitUntil(() => game.State == GameState.GameStateType.PlaceBall, 6, "the ball back");
         game.Do("wait 0.5");
         Assert.Equal(2, Play.Controller.shots);
         Assert.True(game.Shows("penalty_iphone") && game.Shows("number_32_yellow_2"), game.Screen());
         Vector3 ball = Play.Local(Play.Hole.startPad, Play.Ball.transform.position);
         Assert.True(Mathf.Abs(ball.x) < 0.01f && Mathf.Abs(ball.z) < 0.01f && ball.y > 0.1f, "over the pad: " + ball);
+    }
+
+    [Fact]
+    public void ADiscardEndsOnlyTheMessageShownAndTheNextStillGetsItsTime()
+    {
+        var game = Play.Round();
+        MinigolfHUD hud = game.Find<MinigolfHUD>();
+        hud.AddMessage("First", null);
+        hud.AddMessage("Second", null);
+        game.Do("wait 1");
+        hud.messageQueue.DiscardMessage();
+        game.WaitUntil(() => game.Shows("Second"), 2, "the second message");
+        game.Do("wait 2");
+        Assert.True(game.Shows("Second"), game.Screen());
+        game.WaitUntil(() => !game.Shows("Second"), 3, "the second message gone");
+
+        int hidden = 0;
+        hud.AddMessage("Third", () => hidden++);
+        game.Do("wait 1");
+        hud.messageQueue.DiscardMessageAndClearQueue();
+        hud.AddMessage("Fourth", () => hidden++);
+        game.WaitUntil(() => game.Shows("Fourth"), 4, "the fourth message");
+        game.Do("wait 2.5");
+        Assert.True(game.Shows("Fourth") && hidden == 1, game.Screen());
+        game.WaitUntil(() => hidden == 2, 3, "the fourth message hidden");
+        game.Do("wait 0.1");
+        Assert.False(game.Shows("Fourth"));
+        game.NoErrors();
     }
 
     [Fact]

@@ -97,8 +97,13 @@ public class RoundTests
     [Fact]
     public void MusicCarriesOnTheJinglePlaysAtTheEndAndCommentaryNeverOverlaps()
     {
-        var game = new Session();
+        // A stored music volume below the default.
+        var setup = new Session();
+        PlayerPrefs.SetFloat("MusicVolume", 0.3f);
+        PlayerPrefs.Save();
+        var game = new Session(setup.PrefsFile);
         Music music = game.Find<Music>();
+        Assert.Equal(0.3f, music.audio.volume);
         game.Click("menu_settings").Do("wait 0.1");
         game.Do(Session.At("click", game.Shown.Where(d => d.Text == "OFF").ElementAt(1).Rect.center)).Click("BACK");
 
@@ -132,5 +137,7 @@ public class RoundTests
         Assert.False(music.audio.isPlaying);
         game.WaitUntil(() => music.audio.isPlaying, 8, "the music back");
         Assert.False(jingle.isPlaying);
+        game.Do("wait 1.1");
+        Assert.Equal(0.3f, music.audio.volume);
     }
 }

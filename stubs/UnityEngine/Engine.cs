@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): the player loop. The host (example/) registers scene
 // builders, feeds input and calls Frame; this class makes the engine's calls to the scripts: Awake
 // and OnEnable once a scene is built, Start before a component's first frame, FixedUpdate with the
-// physics, Update, coroutines, LateUpdate, OnGUI per event, then destroys and scene loads.
+// physics, Update, coroutines, LateUpdate, OnGUI per event, end-of-frame coroutines, then destroys
+// and scene loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -112,6 +113,7 @@ namespace UnityEngine
             StepCoroutines();
             Broadcast("LateUpdate");
             GUI.RunEvents(Input.frameEvent);
+            StepCoroutines(true);
             ProcessDestroys();
             if (pendingScene != null)
             {
@@ -261,6 +263,8 @@ namespace UnityEngine
             object y = co.routine.Current;
             co.resumeFrame = Time.frameCount + 1;
             co.resumeTime = 0; co.waitOperation = null; co.waitCoroutine = null;
+            co.endOfFrame = y is WaitForEndOfFrame;
+            if (co.endOfFrame) co.resumeFrame = Time.frameCount;
             var wait = y as WaitForSeconds;
             if (wait != null) co.resumeTime = Time.time + wait.seconds;
             co.waitOperation = y as AsyncOperation;
@@ -269,11 +273,11 @@ namespace UnityEngine
             if (nested != null) co.waitCoroutine = StartCoroutine(co.owner, nested);
         }
 
-        static void StepCoroutines()
+        static void StepCoroutines(bool endOfFrame = false)
         {
             foreach (Coroutine co in coroutines.ToArray())
             {
-                if (co.done) continue;
+                if (co.done || co.endOfFrame != endOfFrame) continue;
                 if (co.owner.destroyed || co.owner.gameObject.destroyed) { co.done = true; continue; }
                 if (Time.frameCount < co.resumeFrame || Time.time < co.resumeTime) continue;
                 if (co.waitOperation != null && !co.waitOperation.isDone) continue;

@@ -227,6 +227,9 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
+    /// <summary>Resumes once the frame has been drawn, after OnGUI.</summary>
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+
     /// <summary>A scene load under way; done once the scene is built.</summary>
     public sealed class AsyncOperation : YieldInstruction
     {
@@ -237,7 +240,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal bool done;
+        internal bool done, endOfFrame;
         internal int resumeFrame;
         internal float resumeTime;
         internal AsyncOperation waitOperation;
