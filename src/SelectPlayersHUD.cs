@@ -231,7 +231,7 @@ public class SelectPlayersHUD : GUIGroup {
       // keyboard text.
       if( keyboard == null ) {
          TouchScreenKeyboard.hideInput = !iOSGUI.isIPhone();
-         this.keyboard = TouchScreenKeyboard.Open( this.guiButtons[ index ].Label, TouchScreenKeyboardType.ASCIICapable, false, false, false, false );
+         this.keyboard = TouchScreenKeyboard.Open( players.GetPlayerName( index ), TouchScreenKeyboardType.ASCIICapable, false, false, false, false );
       } else {
          this.guiButtons[ this.selectedNameIndex ].GuiStyle = this.playerName;
          this.keyboard.text = players.GetPlayerName( index );
