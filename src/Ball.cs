@@ -109,7 +109,7 @@ public class Ball : MonoBehaviour
 		GameObject collObject = collision.gameObject;
 		// Marks the moment the ball leaves a "Level_" surface on layer 10, so the next landing can
 		// measure how long it was airborne.
-		if(collObject.layer == 10 && collObject.name.StartsWith("Level_"))
+		if(collObject.layer == GameState.LAYER_BORDER_ID && collObject.name.StartsWith("Level_"))
         {
 			airTimeStart = Time.time;
 		}
@@ -119,7 +119,7 @@ public class Ball : MonoBehaviour
 	{
         GameObject collObject = collision.gameObject;
 		
-		if (collObject.layer == 10)  // Border layer
+		if (collObject.layer == GameState.LAYER_BORDER_ID)
 		{
 			if(!collObject.name.StartsWith("Level"))
 			{

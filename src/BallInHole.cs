@@ -50,8 +50,8 @@ public class BallInHole : MonoBehaviour
 		
 	private void OnTriggerEnter(Collider other)
 	{
-		// Layer 8 is the ball layer; only the current hole counts.
-		if(other.gameObject.layer == 8 && holeId == GameState.instance.currentHole)
+		// Only the current hole counts.
+		if(other.gameObject.layer == GameState.LAYER_BALL_ID && holeId == GameState.instance.currentHole)
 		{
 			GameState.instance.currentState = GameState.GameStateType.InHole;
 			// The playing sound acts as a guard against a second trigger entry repeating the sound

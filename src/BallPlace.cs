@@ -80,10 +80,9 @@ public class BallPlace : MonoBehaviour {
 		Vector3 mousePos = Input.mousePosition + placeBallOffset;
 		Ray ray = Camera.main.ScreenPointToRay(mousePos);
 		
-		const int STANDARD_LAYER = 11;
-		// Only layer 11 within 10 units is tested. A hit counts only when its parent's Hole is the
-		// current hole, so other holes' surfaces are ignored.
-		RaycastHit[] hits = Physics.RaycastAll(ray, 10, 1 << STANDARD_LAYER);
+		// Only the start pad layer within 10 units is tested. A hit counts only when its parent's Hole
+		// is the current hole, so other holes' surfaces are ignored.
+		RaycastHit[] hits = Physics.RaycastAll(ray, 10, GameState.LAYER_STARTPAD);
 		bool flag = false;
 		foreach (RaycastHit hit in hits) {
 			Transform parent = hit.collider.transform.parent;

@@ -7,8 +7,7 @@ public class DisableOnShaderModel1: MonoBehaviour {
 	
 	void Awake() 
 	{
-		// A shader level of 10 or lower means shader model 1 on this scale.
-		if (SystemInfo.graphicsShaderLevel <= 10){
+		if (SystemInfo.graphicsShaderLevel <= AutodetectGraphicsQuality.SHADER_MODEL_1_0){
 			renderer.enabled = false;
 		}
 	}

@@ -36,10 +36,10 @@ public class GameStatisticHole {
 	}
 
 	/// <summary>
-	/// Caps at 10 to match GameController.MAX_NUMBER_OF_SHOTS.
+	/// Caps at GameController.MAX_NUMBER_OF_SHOTS.
 	/// </summary>
 	public int GetRegisteredScore() {
-		return Mathf.Min(shots, 10);
+		return Mathf.Min(shots, GameController.MAX_NUMBER_OF_SHOTS);
 	}
 
 	public Hashtable ToJSON() {

@@ -38,7 +38,7 @@ public class LeaderboardGUI : MonoBehaviour
 		leaderboardHUD = new LeaderboardHUD(this, new GUIButton.ButtonPressed(OnBack));
         // Swipe step equals the board width plus the gap, which matches the x spacing of the
         // boards in LeaderboardHUD.
-        moveLeftRight.distanceBetweenElements = 550 + leaderboardHUD.PADDING;
+        moveLeftRight.distanceBetweenElements = LeaderboardInstanceHUD.WIDTH + leaderboardHUD.PADDING;
 
 		MainMenu.SetMenuCamera();
 

@@ -59,7 +59,7 @@ public class LeaderboardHUD : GUIGroup
         GUISkin highlightLabel = Resources.Load("iOS_LeaderboardHighlightLabel", typeof(GUISkin)) as GUISkin;
 
         GUIGroup guiGroup = new GUIGroup();
-        float closeMarginX = (GUIScreen.width - 550f) / 2f;
+        float closeMarginX = (GUIScreen.width - LeaderboardInstanceHUD.WIDTH) / 2f;
 
         leaderBoardInstances = new LeaderboardInstanceHUD[leaderBoards.Count];
 
@@ -81,10 +81,10 @@ public class LeaderboardHUD : GUIGroup
             leaderBoardInstances[i] = leaderBoardInstanceHUD;
 
             GUITransform transform = new GUITransform();
-            // Board i starts at i × (550 + PADDING) plus a margin that centres a 550-wide board on
+            // Board i starts at i × (WIDTH + PADDING) plus a margin that centres a board on
             // screen. For example, on tablet with a 768-wide screen, board 1 starts at 650 + 109 =
             // 759.
-            transform.Position = new Vector3( (550 + PADDING) * i + closeMarginX, 0, 0);
+            transform.Position = new Vector3( (LeaderboardInstanceHUD.WIDTH + PADDING) * i + closeMarginX, 0, 0);
             transform.Child = leaderBoardInstanceHUD;
             guiGroup.Add(transform);
         }
@@ -140,7 +140,7 @@ public class LeaderboardHUD : GUIGroup
 
         // Moves the strip left by the current selection. For example, selected 1.5 with PADDING
         // 100 gives x = -975.
-        float x = -selected * (550 + PADDING);
+        float x = -selected * (LeaderboardInstanceHUD.WIDTH + PADDING);
 
         if (iOSGUI.isIPhone())
         {

@@ -21,7 +21,7 @@ public class LevelLoading : MonoBehaviour {
 
     void Awake() {
         levelLoadingTexture = new GUILevelLoading(levelLoading);
-        levelLoadingTexture.Position = new Rect(64 + (Screen.width - levelLoadingSize) / 2f, 64 + (Screen.height - levelLoadingSize) / 2f, 128, 128);
+        levelLoadingTexture.Position = new Rect(64 + (Screen.width - levelLoadingSize) / 2f, 64 + (Screen.height - levelLoadingSize) / 2f, levelLoadingSize, levelLoadingSize);
     }
 
     /// <summary>

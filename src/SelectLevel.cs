@@ -91,7 +91,7 @@ public class SelectLevel : MonoBehaviour {
       this.levelLoadingTexture = new GUILevelLoading( this.levelLoading );
       // Places the 128 by 128 spinner 64 pixels right of and below the screen centre, using the
       // raw screen size rather than the scaled GUI size.
-      this.levelLoadingTexture.Position = new Rect( 64 + ( Screen.width - 128 ) / 2f, 64 + ( Screen.height - 128 ) / 2f, 128, 128 );
+      this.levelLoadingTexture.Position = new Rect( 64 + ( Screen.width - GUILevelLoading.levelLoadingSize ) / 2f, 64 + ( Screen.height - GUILevelLoading.levelLoadingSize ) / 2f, GUILevelLoading.levelLoadingSize, GUILevelLoading.levelLoadingSize );
       this.levelLoadingTexture.Enabled = false; 
 
       selectLevel = this;

@@ -148,15 +148,15 @@ public class SettingsMenuHUD : DialogHUD
 
     private void GraphicsSettingsUpdated(string label)
     {
-        int graphicsQuality = 1;
+        int graphicsQuality = MinigolfSettings.QUALITY_NORMAL;
         // Any label other than fast or beautiful falls back to quality 1.
         if (label == TextConstants.SETTINGS_GRAPHICS_FAST)
         {
-           graphicsQuality = 0;
+           graphicsQuality = MinigolfSettings.QUALITY_FAST;
         }
         else if (label == TextConstants.SETTINGS_GRAPHICS_BEAUTIFUL)
         {
-            graphicsQuality = 2;
+            graphicsQuality = MinigolfSettings.QUALITY_FANTASTIC;
         }
 
         MinigolfSettings.GraphicsQuality = graphicsQuality;
@@ -167,7 +167,7 @@ public class SettingsMenuHUD : DialogHUD
     {
         // Turning music on always restores 0.65, not the volume that was stored before, so a
         // custom level is lost after Off then On.
-        float volume = label.Equals(TextConstants.SETTINGS_ON) ? 0.65f : 0f;
+        float volume = label.Equals(TextConstants.SETTINGS_ON) ? Music.DEFAULT_VOLUME : 0f;
         MinigolfSettings.MusicVolume = volume;
         // The listener is optional. It is notified after the setting is stored, so it can read
         // either one.

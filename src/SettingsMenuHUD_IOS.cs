@@ -212,7 +212,7 @@ public class SettingsMenuHUD_IOS : GUIGroup
 
     private void MusicSettingsUpdated(string label)
     {
-        float volume = label.ToLower().Equals(TextConstants.SETTINGS_ON.ToLower()) ? 0.65f : 0f;
+        float volume = label.ToLower().Equals(TextConstants.SETTINGS_ON.ToLower()) ? Music.DEFAULT_VOLUME : 0f;
         MinigolfSettings.MusicVolume = volume;
         if (musicVolumeListener != null) musicVolumeListener(volume);
     }

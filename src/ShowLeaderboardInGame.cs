@@ -57,13 +57,13 @@ public class ShowLeaderboardInGame : MonoBehaviour {
             }
         }
         
-        // Centres a 550-unit-wide span horizontally. The iPhone layout sits lower, at y 200
+        // Centres a board-wide span horizontally. The iPhone layout sits lower, at y 200
         // instead of 157.
         if (iOSGUI.isIPhone()) {
-        	toPosition = new Vector3((GUIScreen.width - 550f) / 2, 200f, 0);
+        	toPosition = new Vector3((GUIScreen.width - LeaderboardInstanceHUD.WIDTH) / 2, 200f, 0);
         }
         else {
-        	toPosition = new Vector3((GUIScreen.width - 550f) * 0.5f, 157f, 0);
+        	toPosition = new Vector3((GUIScreen.width - LeaderboardInstanceHUD.WIDTH) * 0.5f, 157f, 0);
     	}
     	
         // Starts at the bottom edge with the same x, so the motion is purely vertical.
