@@ -43,22 +43,22 @@ public class GUIButton : GUIComponent
             {
                 // Pressed buttons shift down by ClickMoveOffsetY pixels, 2 by default, as click
                 // feedback.
-                position.y += (float)this.ClickMoveOffsetY;
+                position.y += this.ClickMoveOffsetY;
             }
             Color contentColor = GUI.contentColor;
             Color color = GUI.color;
             GUI.contentColor = this.ContentColor;
             GUI.color = this.LabelColor;
-            bool flag;
+            bool clicked;
             if (LabelTexture != null)
             {
-                flag = GUI.Button(position, LabelTexture, GuiStyle);
+                clicked = GUI.Button(position, LabelTexture, GuiStyle);
             }
             else
             {
-                flag = GUI.Button(position, Label, GuiStyle);
+                clicked = GUI.Button(position, Label, GuiStyle);
             }
-            if (flag && this.ButtonListener != null)
+            if (clicked && this.ButtonListener != null)
             {
                 // Listeners receive ClickID when set, otherwise the label text.
                 this.ButtonListener(ClickID ?? Label);

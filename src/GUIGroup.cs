@@ -49,9 +49,9 @@ public class GUIGroup : GUIComponent
 
     public override void Render()
     {
-        foreach (GUIComponent current in this.components)
+        foreach (GUIComponent component in this.components)
         {
-            current.Render();
+            component.Render();
         }
     }
 }

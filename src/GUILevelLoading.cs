@@ -25,10 +25,10 @@ public class GUILevelLoading : GUIComponent
         if (Enabled)
         {
             Matrix4x4 matrix = GUI.matrix;
-            float d = 200f;
+            float degreesPerSecond = 200f;
             // Spins at 200 degrees per second of Time.time, offset by half of the fixed
             // levelLoadingSize so a texture that wide turns about its centre.
-            GUI.matrix = Matrix4x4.TRS(new Vector3(Position.x, Position.y, 0f), Quaternion.Euler(0f, 0f, Time.time * d), Vector3.one) * Matrix4x4.TRS(new Vector3(-levelLoadingSize / 2f, -levelLoadingSize / 2f, -levelLoadingSize / 2f), Quaternion.identity, Vector3.one);
+            GUI.matrix = Matrix4x4.TRS(new Vector3(Position.x, Position.y, 0f), Quaternion.Euler(0f, 0f, Time.time * degreesPerSecond), Vector3.one) * Matrix4x4.TRS(new Vector3(-levelLoadingSize / 2f, -levelLoadingSize / 2f, -levelLoadingSize / 2f), Quaternion.identity, Vector3.one);
             GUI.DrawTexture(new Rect(0f, 0f, Position.width, Position.height), texture);
             GUI.matrix = matrix;
         }

@@ -28,7 +28,7 @@ public static class GUIScreen
         get
         {
             GUIScreen.UpdateScale();
-            return (float)Screen.height / GUIScreen.scale;
+            return Screen.height / GUIScreen.scale;
         }
     }
 
@@ -37,16 +37,16 @@ public static class GUIScreen
         get
         {
             GUIScreen.UpdateScale();
-            return (float)Screen.width / GUIScreen.scale;
+            return Screen.width / GUIScreen.scale;
         }
     }
 
     public static GUITransform CreateScalingTransform()
     {
-        GUITransform gUITransform = new GUITransform();
+        GUITransform transform = new GUITransform();
         GUIScreen.UpdateScale();
-        gUITransform.Scale = new Vector3(GUIScreen.scale, GUIScreen.scale, GUIScreen.scale);
-        return gUITransform;
+        transform.Scale = new Vector3(GUIScreen.scale, GUIScreen.scale, GUIScreen.scale);
+        return transform;
     }
 
     public static Vector2 TransformMousePosition(Vector2 mousePosition)
@@ -67,11 +67,11 @@ public static class GUIScreen
         {
             // Design width is 640 on iPhone and 768 otherwise. A 1280-pixel-wide iPhone screen
             // therefore gets a scale of 2.
-            GUIScreen.scale = (float)Screen.width / 640f;
+            GUIScreen.scale = Screen.width / 640f;
         }
         else
         {
-            GUIScreen.scale = (float)Screen.width / 768f;
+            GUIScreen.scale = Screen.width / 768f;
         }
     }
 }

@@ -32,10 +32,10 @@ public class GUITextAnimated : GUIComponent
         {
             // The text rect is centred on the origin and the transform moves it back, so scaling
             // shrinks the text about its centre instead of its corner.
-            float num = value.width * 0.5f;
-            float num2 = value.height * 0.5f;
-            this.textComponent.Position = new Rect(-num, -num2, value.width, value.height);
-            this.textTransform.Position = new Vector3(num + value.x, num2 + value.y, 0f);
+            float halfWidth = value.width * 0.5f;
+            float halfHeight = value.height * 0.5f;
+            this.textComponent.Position = new Rect(-halfWidth, -halfHeight, value.width, value.height);
+            this.textTransform.Position = new Vector3(halfWidth + value.x, halfHeight + value.y, 0f);
         }
     }
 

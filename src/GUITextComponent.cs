@@ -53,21 +53,21 @@ public class GUITextComponent : GUIComponent
 
     private void UpdateShadowRects()
     {
-        int num;
+        int index;
         // Width 1 uses the four edge neighbours. Any other width uses the four diagonals, always
         // offset by one pixel whatever the width.
         if (this.ShadowWidth == 1)
         {
             this.shadowRects = new Rect[4];
-            num = 0;
+            index = 0;
             for (int i = -1; i <= 1; i++)
             {
                 for (int j = -1; j <= 1; j++)
                 {
                     if ((i == 0 && j != 0) || (j == 0 && i != 0))
                     {
-                        this.shadowRects[num] = new Rect((float)this.rect.xMin + (float)i, (float)this.rect.yMin + (float)j, this.rect.width, this.rect.height);
-                        num++;
+                        this.shadowRects[index] = new Rect(this.rect.xMin + i, this.rect.yMin + j, this.rect.width, this.rect.height);
+                        index++;
                     }
                 }
             }
@@ -75,15 +75,15 @@ public class GUITextComponent : GUIComponent
         else
         {
             this.shadowRects = new Rect[4];
-            num = 0;
+            index = 0;
             for (int k = -1; k <= 1; k++)
             {
                 for (int l = -1; l <= 1; l++)
                 {
-                    if ((double)(Mathf.Abs(k) + Mathf.Abs(l)) == 2.0)
+                    if (Mathf.Abs(k) + Mathf.Abs(l) == 2)
                     {
-                        this.shadowRects[num] = new Rect((float)this.rect.xMin + (float)k, (float)this.rect.yMin + (float)l, this.rect.width, this.rect.height);
-                        num++;
+                        this.shadowRects[index] = new Rect(this.rect.xMin + k, this.rect.yMin + l, this.rect.width, this.rect.height);
+                        index++;
                     }
                 }
             }
@@ -96,10 +96,8 @@ public class GUITextComponent : GUIComponent
         if (this.ShadowWidth > 0)
         {
             GUI.color = this.ShadowColor;
-            Rect[] array = this.shadowRects;
-            for (int i = 0; i < array.Length; i++)
+            foreach (Rect position in this.shadowRects)
             {
-                Rect position = array[i];
                 GUI.Label(position, this.Text, this.GuiStyle);
             }
         }

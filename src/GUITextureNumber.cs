@@ -70,22 +70,22 @@ public class GUITextureNumber : GUIComponent
         for (int i = 0; i < 3; i++)
         {
             this.textures[i] = new Texture2D[10];
-            string str;
+            string colorName;
             if (i == 1)
             {
-                str = "green";
+                colorName = "green";
             }
             else if (i == 0)
             {
-                str = "orange";
+                colorName = "orange";
             }
             else
             {
-                str = "yellow";
+                colorName = "yellow";
             }
             for (int j = 0; j <= 9; j++)
             {
-                this.textures[i][j] = (Resources.Load("number_" + size + "_" + str + "_" + j, typeof(Texture2D)) as Texture2D);
+                this.textures[i][j] = (Resources.Load("number_" + size + "_" + colorName + "_" + j, typeof(Texture2D)) as Texture2D);
             }
         }
     }
@@ -107,11 +107,11 @@ public class GUITextureNumber : GUIComponent
         Vector2 pos = Position;
         for (int i = 0; i < this.currentNumber.Count; i++)
         {
-            Texture2D texture2D = this.currentNumber[i];
-            GUI.DrawTexture(new Rect(pos.x, pos.y, (float)texture2D.width, (float)texture2D.height), texture2D);
+            Texture2D digit = this.currentNumber[i];
+            GUI.DrawTexture(new Rect(pos.x, pos.y, digit.width, digit.height), digit);
             // Digits overlap by stepping only 60% of each texture width, so a 40-pixel digit
             // advances 24 pixels.
-            pos.x += (float)texture2D.width * 0.6f;
+            pos.x += digit.width * 0.6f;
         }
     }
 }

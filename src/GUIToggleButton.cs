@@ -69,17 +69,17 @@ public class GUIToggleButton : GUIComponent
         }
         Color color = GUI.color;
         GUI.color = LabelColor;
-        bool flag = this.ButtonGroup.selectedButton == this;
+        bool isSelected = this.ButtonGroup.selectedButton == this;
         // The selected style is chosen by identity with the group's selectedButton.
-        GUIStyle gUIStyle = (!flag) ? GuiStyle : GuiStyleSelected;
-        if (gUIStyle == null)
+        GUIStyle style = isSelected ? GuiStyleSelected : GuiStyle;
+        if (style == null)
         {
-            Debug.LogError("Cannot render " + Label + " Missing guistyle for state " + (flag ? "selected" : "unselected"));
+            Debug.LogError("Cannot render " + Label + " Missing guistyle for state " + (isSelected ? "selected" : "unselected"));
 
             return;
         }
 
-        if (GUI.Button(position, this.guiContent, gUIStyle))
+        if (GUI.Button(position, this.guiContent, style))
         {
             // Selection is set before the listener runs, so the listener already sees this button
             // as selected.

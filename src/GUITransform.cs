@@ -75,10 +75,10 @@ public class GUITransform : GUIComponent
     /// </summary>
     public void PushGUIMatrix()
     {
-        Matrix4x4 gUIMatrix = GUI.matrix;
-        this.oldMatrixStack.Add(gUIMatrix);
+        Matrix4x4 parentMatrix = GUI.matrix;
+        this.oldMatrixStack.Add(parentMatrix);
         // Post-multiplies, so this transform applies in the space of any parent transform.
-        GUI.matrix = gUIMatrix * this.matrix;
+        GUI.matrix = parentMatrix * this.matrix;
     }
 
     public void PopGUIMatrix()

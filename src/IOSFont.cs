@@ -15,19 +15,19 @@ public class IOSFont : MonoBehaviour
     /// </summary>
     public static Font LoadFont(IOSFont.FontSize fontSize)
     {
-        string str;
+        string fontName;
         if (fontSize == IOSFont.FontSize.Small)
         {
-            str = "futurastdcondensedextrabd_iOS_20";
+            fontName = "futurastdcondensedextrabd_iOS_20";
         }
         else if (fontSize == IOSFont.FontSize.Medium)
         {
-            str = "futurastdcondensedextrabd_iOS_30";
+            fontName = "futurastdcondensedextrabd_iOS_30";
         }
         else
         {
-            str = "futurastdcondensedextrabd_iOS_60";
+            fontName = "futurastdcondensedextrabd_iOS_60";
         }
-        return Resources.Load(str, typeof(Font)) as Font;
+        return Resources.Load(fontName, typeof(Font)) as Font;
     }
 }
