@@ -17,7 +17,7 @@ public class AchievementHandheld : MonoBehaviour {
 	/// This is the most recently started instance. Static notify calls go through it and are only
 	/// logged and dropped while it is null.
 	/// </summary>
-	private static AchievementHandheld achievement = null;
+	private static AchievementHandheld instance = null;
 	private GoogleAnalytics analytics;
 	
 	
@@ -25,7 +25,7 @@ public class AchievementHandheld : MonoBehaviour {
 		
 		Debug.Log("Init AchievementHandheld");
 		analytics = FindObjectOfType<GoogleAnalytics>();
-		achievement = this;
+		instance = this;
 		authenticated = false;
 		DontDestroyOnLoad(this);
 		
@@ -114,8 +114,8 @@ public class AchievementHandheld : MonoBehaviour {
 		if (Debug.isDebugBuild) {
 			Debug.Log("Notify achievement " + id);
 		}
-		if (achievement != null){
-			if ( achievement.isInit && achievement.authenticated ) {
+		if (instance != null){
+			if ( instance.isInit && instance.authenticated ) {
 				
 				// An id whose cached entry is already completed is not reported again.
 				if ( achievements.ContainsKey(id) && achievements[id].completed ) {
@@ -133,13 +133,13 @@ public class AchievementHandheld : MonoBehaviour {
 					a.percentCompleted = 100.0;
 					// The entry is cached before the report's callback returns.
 					achievements[id] = a;
-					a.ReportProgress (achievement.AchievementFinished);
-					achievement.analytics.NotifyAchievement(id);
+					a.ReportProgress (instance.AchievementFinished);
+					instance.analytics.NotifyAchievement(id);
 				}
 				
 			} else {
 				if (Debug.isDebugBuild) {
-					Debug.Log("isInit " + achievement.isInit + " authenticated: " + achievement.authenticated + " id " + id );
+					Debug.Log("isInit " + instance.isInit + " authenticated: " + instance.authenticated + " id " + id );
 				}
 			}
 		} else {

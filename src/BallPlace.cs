@@ -83,20 +83,20 @@ public class BallPlace : MonoBehaviour {
 		// Only the start pad layer within 10 units is tested. A hit counts only when its parent's Hole
 		// is the current hole, so other holes' surfaces are ignored.
 		RaycastHit[] hits = Physics.RaycastAll(ray, 10, GameState.LAYER_STARTPAD);
-		bool flag = false;
+		bool onCurrentHole = false;
 		foreach (RaycastHit hit in hits) {
 			Transform parent = hit.collider.transform.parent;
 			Hole hole = parent.GetComponent<Hole>();
 			
 			if (hole.holeNumber == GameState.instance.currentHole) {
 				transform.position = hit.point + ballOffsetY;
-				flag = true;
+				onCurrentHole = true;
 			}
 		}
 		
 		// With no surface of this hole under the pointer, the ball snaps to the nearest edge of
 		// the start pad.
-		if (!flag) {
+		if (!onCurrentHole) {
 			transform.position = FindBallTargetInScreenSpace(mousePos);
 		}
 	}

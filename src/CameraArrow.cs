@@ -67,7 +67,7 @@ public class CameraArrow : MonoBehaviour {
 	}
 	
 	void Update() {
-		Vector3 vector3 = mainCamera.WorldToScreenPoint(ballTransform.position);
+		Vector3 ballScreenPosition = mainCamera.WorldToScreenPoint(ballTransform.position);
 		
     	Vector3 mousePosition = Input.mousePosition;
 		
@@ -75,7 +75,7 @@ public class CameraArrow : MonoBehaviour {
 		Vector3 localPos = mousePosition - new Vector3(Screen.width/2, Screen.height/2, 0);
 		transform.localPosition = localPos;
 		
-		Vector3 correctScreenPosition = mousePosition - vector3;
+		Vector3 correctScreenPosition = mousePosition - ballScreenPosition;
     	
 		// Vector3.Angle is unsigned (0–180), so it is negated when the pointer is right of the
 		// ball.

@@ -39,9 +39,9 @@ public class EncryptedRequest : MonoBehaviour {
 										}
 
 										int publicKeyIndex = publicKeys.Count - 1;
-										KeyContainer obj_publicKeys = publicKeys [publicKeyIndex];
+										KeyContainer keyContainer = publicKeys [publicKeyIndex];
 										publicKeys.RemoveAt (publicKeyIndex);
-										byte[] publicKey = obj_publicKeys.key;
+										byte[] publicKey = keyContainer.key;
 
 										lastUsedKey = publicKey;
 
@@ -61,7 +61,7 @@ public class EncryptedRequest : MonoBehaviour {
 
 										Hashtable ht = new Hashtable ();
 
-										ht ["keyid"] = obj_publicKeys.id;
+										ht ["keyid"] = keyContainer.id;
 										ht ["data"] = encoded;
 										Application.ExternalCall ("sendEncryptedRequest", ht.toJson ());
 

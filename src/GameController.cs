@@ -203,7 +203,7 @@ public class GameController : MonoBehaviour {
 	private void CheckHoleStatsIOSCurrentPlayer( bool gaveUp ) {
 
 		int currentPlayer = gameState.currentPlayer;
-		ScoreboardData scoreLord = scoreboardData[ currentPlayer ];
+		ScoreboardData playerScores = scoreboardData[ currentPlayer ];
 		if (Debug.isDebugBuild) {
 			Debug.Log( "CheckHoleStatsIOSCurrentPlayer :: Current player " + currentPlayer );
 		}
@@ -219,7 +219,7 @@ public class GameController : MonoBehaviour {
 		// lastHoleInOne and gotTenShotsOnHole end up describing only the last played hole, since
 		// each played hole overwrites them.
 		for( int i=1; i<=9; i++ ) {
-			int holeScore = scoreLord.GetScore( i );
+			int holeScore = playerScores.GetScore( i );
 			if (holeScore > 0) {
 				holesPlayed++;
 				int par = gameState.GetHole( i ).par;
@@ -271,9 +271,9 @@ public class GameController : MonoBehaviour {
 		// players on one og nine hole runs (9 hole, 9 hole II / 18 hole, 18 hole II).
 		int holesPlayed = 0;
 		int currentPlayer = gameState.currentPlayer;
-		ScoreboardData scoreLord = scoreboardData[ currentPlayer ];
+		ScoreboardData playerScores = scoreboardData[ currentPlayer ];
 		for( int i=1; i<=9; i++ ) {
-			int holeScore = scoreLord.GetScore( i );
+			int holeScore = playerScores.GetScore( i );
 			if (Debug.isDebugBuild) {
 				Debug.Log( "Level " + i + " score " + holeScore );
 			}

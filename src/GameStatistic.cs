@@ -55,12 +55,12 @@ public class GameStatistic : MonoBehaviour {
 	}
 
 	private string ToJSON() {
-		Hashtable job = new Hashtable();
+		Hashtable json = new Hashtable();
 		ArrayList holesPlayedAsArrayList = new ArrayList();
 		foreach( GameStatisticHole holeStat in holes ) {
 			holesPlayedAsArrayList.Add(holeStat.ToJSON());
 		}
-		job["holesPlayed"] = holesPlayedAsArrayList;
-		return MiniJsonExtensions.toJson(job);
+		json["holesPlayed"] = holesPlayedAsArrayList;
+		return MiniJsonExtensions.toJson(json);
 	}
 }

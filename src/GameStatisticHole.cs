@@ -43,17 +43,17 @@ public class GameStatisticHole {
 	}
 
 	public Hashtable ToJSON() {
-		Hashtable job = new Hashtable();
-		job["level"] = level;
-		job["hole"] = hole;
-		job["timeSeconds"] = timeSeconds;
-		job["outOfBounds"] = outOfBounds;
-		job["longJumps"] = longJumps;
-		job["shots"] = shots;
-		job["par"] = par;
-		job["spigos"] = spigos;
+		Hashtable json = new Hashtable();
+		json["level"] = level;
+		json["hole"] = hole;
+		json["timeSeconds"] = timeSeconds;
+		json["outOfBounds"] = outOfBounds;
+		json["longJumps"] = longJumps;
+		json["shots"] = shots;
+		json["par"] = par;
+		json["spigos"] = spigos;
 
-		job["playerid"] = playerid;
-		return job;
+		json["playerid"] = playerid;
+		return json;
 	}
 }

@@ -115,12 +115,12 @@ public class HoleInfoTopHUD : GUITransform {
 		if (holeInfoPlayer != null){
 			rect.height *= 0.75f;	
 			holeInfoPlayer.Position = rect;
-			Rect rect2 = new Rect(rect);
+			Rect holeInfoRect = new Rect(rect);
 			// The second line sits directly below the player line.
-			rect2.y += rect.height;
-			holeInfo.Position = rect2;
+			holeInfoRect.y += rect.height;
+			holeInfo.Position = holeInfoRect;
 			// Moves the bar up by its own bottom edge, fully off screen.
-			visibleOffset = -rect2.y-rect2.height;
+			visibleOffset = -holeInfoRect.y-holeInfoRect.height;
 		} else {
 		    visibleOffset = -rect.y - rect.height;
 			holeInfo.Position = rect;

@@ -89,10 +89,10 @@ public class LeaderboardInstanceHUD : GUIGroup
              */
             GUITextureComponent title = new GUITextureComponent();
             title.TextureImage = Resources.Load(iOSGUI.isIPhone() ? "highscore_top_iphone" : "highscore_top_ipad", typeof(Texture2D)) as Texture2D;
-            float val1 = levelPreview ? 21 : 0;
-            float val2 = levelPreview ? 5 : 0;
+            float headerOffsetIPhone = levelPreview ? 21 : 0;
+            float headerOffsetIPad = levelPreview ? 5 : 0;
             // Header bar y shifts when there is a preview: 21 on iPhone and 5 on tablet.
-            title.Position = iOSGUI.isIPhone() ? new Rect(0, height + val1, 535, 32) : new Rect(18, height+val2, 512, 32);
+            title.Position = iOSGUI.isIPhone() ? new Rect(0, height + headerOffsetIPhone, 535, 32) : new Rect(18, height+headerOffsetIPad, 512, 32);
             guiGroup.Add(title);
 
             height += this.height;
@@ -161,19 +161,19 @@ public class LeaderboardInstanceHUD : GUIGroup
 
     private void BuildInGamePreview(float offset, GUIStyle titleSkin, Leaderboard leaderBoard)
     {
-        GUITextureComponent iphone = new GUITextureComponent();
-        iphone.TextureImage = Resources.Load("new_highscore_" + (iOSGUI.isIPhone() ? "iphone" : "ipad"), typeof(Texture2D)) as Texture2D;
+        GUITextureComponent newHighscoreImage = new GUITextureComponent();
+        newHighscoreImage.TextureImage = Resources.Load("new_highscore_" + (iOSGUI.isIPhone() ? "iphone" : "ipad"), typeof(Texture2D)) as Texture2D;
         if (iOSGUI.isIPhone())
         {
             // The image is centred in the 550 width; the y offset is +10 on iPhone and -30 on
             // tablet.
-            iphone.Position = new Rect((WIDTH - iphone.TextureImage.width) / 2, offset + 10, iphone.TextureImage.width, iphone.TextureImage.height);
+            newHighscoreImage.Position = new Rect((WIDTH - newHighscoreImage.TextureImage.width) / 2, offset + 10, newHighscoreImage.TextureImage.width, newHighscoreImage.TextureImage.height);
         }
         else
         {
-            iphone.Position = new Rect((WIDTH - iphone.TextureImage.width) / 2, offset - 30, iphone.TextureImage.width, iphone.TextureImage.height);
+            newHighscoreImage.Position = new Rect((WIDTH - newHighscoreImage.TextureImage.width) / 2, offset - 30, newHighscoreImage.TextureImage.width, newHighscoreImage.TextureImage.height);
         }
-        guiGroup.Add(iphone);
+        guiGroup.Add(newHighscoreImage);
     }
 
     /// <summary>
@@ -250,8 +250,8 @@ public class LeaderboardInstanceHUD : GUIGroup
             float textWidth = width1 + width2 + 25;
 
             int posYOffset = 24;
-            float wordWrap = -textWidth / 2;
-            titleText2.Position = new Rect(newPreviewPosition.xMin + wordWrap, newPreviewPosition.yMax + posYOffset, newPreviewPosition.width, defHeight);
+            float titleOffsetX = -textWidth / 2;
+            titleText2.Position = new Rect(newPreviewPosition.xMin + titleOffsetX, newPreviewPosition.yMax + posYOffset, newPreviewPosition.width, defHeight);
 
             titleText.Position = new Rect(newPreviewPosition.xMin, newPreviewPosition.yMax + posYOffset, newPreviewPosition.width, defHeight); 
 

@@ -46,14 +46,14 @@ public class MainMenuHUD : DialogHUD
             GUIStyle settingButtonStyle = buttonStyle.GuiStyle;
             // Button row positions are multiples of this spacing. The Settings and Main menu rows
             // get an extra gap. With 1.8 and 0.5, rows fall at 0, 1.8, 4.1 and 5.9.
-            float newGameScale = 1.8f;
+            float rowSpacing = 1.8f;
 
             const float offset = 0.5f;
 
             iOSGUI.AdjustDialogButtonWidth(AddButton(TextConstants.IN_GAME_MENU_CONTINUE.ToUpper(), newGameStyle, 0, DialogHUD.HorizontalAlignment.Center, listener));
-            iOSGUI.AdjustDialogButtonWidth(AddButton(TextConstants.HUD_GIVE_UP_BUTTON_LABEL.ToUpper(), otherButtonStyle, newGameScale, DialogHUD.HorizontalAlignment.Center, listener));
-            iOSGUI.AdjustDialogButtonWidth(AddButton(TextConstants.IN_GAME_MENU_SETTINGS.ToUpper(), settingButtonStyle, (newGameScale * 2.0f + offset), DialogHUD.HorizontalAlignment.Center, listener));
-            iOSGUI.AdjustDialogButtonWidth(AddButton(TextConstants.IN_GAME_MAIN_MENU.ToUpper(), settingButtonStyle, (newGameScale * 3.0f + offset), DialogHUD.HorizontalAlignment.Center, listener));
+            iOSGUI.AdjustDialogButtonWidth(AddButton(TextConstants.HUD_GIVE_UP_BUTTON_LABEL.ToUpper(), otherButtonStyle, rowSpacing, DialogHUD.HorizontalAlignment.Center, listener));
+            iOSGUI.AdjustDialogButtonWidth(AddButton(TextConstants.IN_GAME_MENU_SETTINGS.ToUpper(), settingButtonStyle, (rowSpacing * 2.0f + offset), DialogHUD.HorizontalAlignment.Center, listener));
+            iOSGUI.AdjustDialogButtonWidth(AddButton(TextConstants.IN_GAME_MAIN_MENU.ToUpper(), settingButtonStyle, (rowSpacing * 3.0f + offset), DialogHUD.HorizontalAlignment.Center, listener));
         }
         else
         {
@@ -72,13 +72,13 @@ public class MainMenuHUD : DialogHUD
             buttonStyle.Init(GUIButtonIOS.ColorType.Blue, IOSFont.FontSize.Medium);
             GUIStyle settingButtonStyle = buttonStyle.GuiStyle;
             // With 1.15 and 0.2, rows fall at 0, 1.15, 2.5 and 3.65.
-            float newGameScale = 1.15f;
+            float rowSpacing = 1.15f;
             const float offset = 0.2f;
 
             AddButton(TextConstants.IN_GAME_MENU_CONTINUE.ToUpper(), newGameStyle, 0, DialogHUD.HorizontalAlignment.Center, listener);
-            AddButton(TextConstants.HUD_GIVE_UP_BUTTON_LABEL.ToUpper(), otherButtonStyle, newGameScale, DialogHUD.HorizontalAlignment.Center, listener);
-            AddButton(TextConstants.IN_GAME_MENU_SETTINGS.ToUpper(), settingButtonStyle, (newGameScale * 2.0f + offset), DialogHUD.HorizontalAlignment.Center, listener);
-            AddButton(TextConstants.IN_GAME_MAIN_MENU.ToUpper(), settingButtonStyle, (newGameScale * 3.0f + offset), DialogHUD.HorizontalAlignment.Center, listener);
+            AddButton(TextConstants.HUD_GIVE_UP_BUTTON_LABEL.ToUpper(), otherButtonStyle, rowSpacing, DialogHUD.HorizontalAlignment.Center, listener);
+            AddButton(TextConstants.IN_GAME_MENU_SETTINGS.ToUpper(), settingButtonStyle, (rowSpacing * 2.0f + offset), DialogHUD.HorizontalAlignment.Center, listener);
+            AddButton(TextConstants.IN_GAME_MAIN_MENU.ToUpper(), settingButtonStyle, (rowSpacing * 3.0f + offset), DialogHUD.HorizontalAlignment.Center, listener);
         }
     }
 

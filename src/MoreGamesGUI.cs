@@ -289,7 +289,7 @@ public class MoreGamesGUI : MonoBehaviour
         // below the header, then is cleared either way.
         if (clickedHyperlink != null) 
         {
-            bool inputOutOfBounds = IsInputOfOfBounds(lastTouchPosition);
+            bool inputOutOfBounds = IsInputOutOfBounds(lastTouchPosition);
             if (!swipeListener.IsSwipe && !inputOutOfBounds) 
             {
                 if (Debug.isDebugBuild) 
@@ -302,7 +302,7 @@ public class MoreGamesGUI : MonoBehaviour
         }
     }
 
-    private bool IsInputOfOfBounds(Vector2 position) 
+    private bool IsInputOutOfBounds(Vector2 position) 
     {
         // Touch y is measured from the bottom, so it is flipped before comparing with the scaled
         // top margin.

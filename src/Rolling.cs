@@ -17,13 +17,13 @@ public class Rolling : MonoBehaviour {
 		}
  
 		void Update ()
-		{  			float ko = Mathf.Lerp (rolFrom, rolTo, Mathf.PingPong ((Time.time + (offset * rollingInt * (rolTime / maxRollers))) / rolTime, 1.0f));
+		{  			float angle = Mathf.Lerp (rolFrom, rolTo, Mathf.PingPong ((Time.time + (offset * rollingInt * (rolTime / maxRollers))) / rolTime, 1.0f));
 		
 				 
 				if (rollingX == true) { 
-						transform.parent.localEulerAngles = new Vector3 (0.0f, ko, 0.0f);
+						transform.parent.localEulerAngles = new Vector3 (0.0f, angle, 0.0f);
 				} else {
-						transform.parent.localEulerAngles = new Vector3 (ko, 0.0f, 0.0f);
+						transform.parent.localEulerAngles = new Vector3 (angle, 0.0f, 0.0f);
 				}
 		}
 }

@@ -177,11 +177,10 @@ public class ScoreboardHUD : GUIComponent {
 			row.Add(box);
 		}
 		
-		// Despite the name, this is true for the hole rows 1 to 9, which show their par next to
-		// the hole number.
-		bool isHeader = rowIndex >= 1 && rowIndex <= 9;
+		// The hole rows 1 to 9 show their par next to the hole number.
+		bool isHoleRow = rowIndex >= 1 && rowIndex <= 9;
 		
-		if (isHeader) {
+		if (isHoleRow) {
 			int par = gameState.GetHole(rowIndex).par;
 			
 			GUITextComponent headerText = new GUITextComponent();
@@ -226,7 +225,7 @@ public class ScoreboardHUD : GUIComponent {
 					guiStyle = minigolfHUD.fontSmall.label;
 				}
 				else {
-					int data9Holes = 0;
+					int parOfPlayedHoles = 0;
 
 					// Adds up par only for the holes a player has already played, stopping at the
 					// first score of 0 or less. The total is then coloured against par so far; for
@@ -238,12 +237,12 @@ public class ScoreboardHUD : GUIComponent {
 							break;
 						}
 						
-						data9Holes += gameState.GetHole(j).par;
+						parOfPlayedHoles += gameState.GetHole(j).par;
 					}
 					
 					int sum = data[playerIndex].GetSum();
 					cellData = sum.ToString();
-					color = GetTextColor(sum, data9Holes);
+					color = GetTextColor(sum, parOfPlayedHoles);
 				}
 			}
 			else {

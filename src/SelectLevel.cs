@@ -462,11 +462,11 @@ public class SelectLevel : MonoBehaviour {
    }
 
    private bool IsValidClick() {
-      bool validButClickTimer = levelLoadingTexture != null && levelLoadingTexture.Enabled == true;
+      bool isWaiting = levelLoadingTexture != null && levelLoadingTexture.Enabled == true;
       // Combined with the spinner check, this drops clicks while a purchase or restore is pending
       // and for 0.2 seconds after the screen appears.
       bool validAppearTime = (appearTime + 0.2f < Time.time);
-      return !validButClickTimer && validAppearTime;
+      return !isWaiting && validAppearTime;
    }
    public void SetLevel2AndBuy() {
       // Acts only from the first level: it swipes to level 2 and buys it after 1.5 seconds, once

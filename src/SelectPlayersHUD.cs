@@ -53,11 +53,11 @@ public class SelectPlayersHUD : GUIGroup {
       bool isIPhoneVar = iOSGUI.isIPhone();
       layoutGroup.Add( iOSGUI.CreateTitleTexture( TextConstants.SELECT_PLAYERS_NEW_GAME ) );
 
-      GUIButton.ButtonPressed[] names = new GUIButton.ButtonPressed[4];
-      names[0] = PlayerName1Clicked;
-      names[1] = PlayerName2Clicked;
-      names[2] = PlayerName3Clicked;
-      names[3] = PlayerName4Clicked;
+      GUIButton.ButtonPressed[] nameListeners = new GUIButton.ButtonPressed[4];
+      nameListeners[0] = PlayerName1Clicked;
+      nameListeners[1] = PlayerName2Clicked;
+      nameListeners[2] = PlayerName3Clicked;
+      nameListeners[3] = PlayerName4Clicked;
 
       int posX = 128;
       int firstY = 437;
@@ -85,13 +85,13 @@ public class SelectPlayersHUD : GUIGroup {
 
          Rect buttonPos = new Rect( posX - strokeWidth, posY - strokeWidth, width + strokeWidth * 2, height + strokeWidth * 2 ); 
            
-         GUIButton name = new GUIButton();
-         name.Position = buttonPos;
-         name.Label = players.GetPlayerName( i );
-         name.ButtonListener = names[ i ];
-         name.GuiStyle = playerName;
-         name.ContentColor = ColorConstants.DARK_GRAY;
-         this.guiButtons[i] = name;
+         GUIButton nameButton = new GUIButton();
+         nameButton.Position = buttonPos;
+         nameButton.Label = players.GetPlayerName( i );
+         nameButton.ButtonListener = nameListeners[ i ];
+         nameButton.GuiStyle = playerName;
+         nameButton.ContentColor = ColorConstants.DARK_GRAY;
+         this.guiButtons[i] = nameButton;
 
          float widthDelete = 32;
          // Overwritten on each pass, so only the last row's rect is kept; PlayerNameClicked
@@ -101,7 +101,7 @@ public class SelectPlayersHUD : GUIGroup {
             this.deleteButtonRect = new Rect( buttonPos.x + 520f, buttonPos.y+20f, widthDelete+18f, widthDelete+18f );
          }
 
-         layoutGroup.Add( name );
+         layoutGroup.Add( nameButton );
       }
 
       GUITextureComponent playersTexture = new GUITextureComponent();
@@ -170,17 +170,17 @@ public class SelectPlayersHUD : GUIGroup {
          layoutGroup.Add(button);
       }
 
-      float startButtonX = 258;
-      float startButtonY = 108;
+      float startButtonWidth = 258;
+      float startButtonHeight = 108;
 
-      float startButtonXPos = ( GUIScreen.width - startButtonX ) / 2f;
+      float startButtonXPos = ( GUIScreen.width - startButtonWidth ) / 2f;
       float startButtonYPos = 850;
 
       if( isIPhoneVar ) {
          startButtonYPos = 734;
-         startButtonX = 474f;
-         startButtonY = 170f;
-         startButtonXPos = ( GUIScreen.width - startButtonX ) / 2f;
+         startButtonWidth = 474f;
+         startButtonHeight = 170f;
+         startButtonXPos = ( GUIScreen.width - startButtonWidth ) / 2f;
 
          GUISkin startSkin = (GUISkin) Resources.Load( "iOS_FontXLargeGreen", typeof(GUISkin) );
          this.startStyle = startSkin.button;
@@ -196,7 +196,7 @@ public class SelectPlayersHUD : GUIGroup {
       } else {
          startButton.Init( GUIButtonIOS.ColorType.Green, IOSFont.FontSize.Medium );
       }
-      startButton.Position = new Rect( startButtonXPos, startButtonYPos, startButtonX, startButtonY );
+      startButton.Position = new Rect( startButtonXPos, startButtonYPos, startButtonWidth, startButtonHeight );
       startButton.ButtonListener = this.onStart;
       startButton.Label = TextConstants.SELECT_PLAYERS_START_GAME;
       layoutGroup.Add( startButton );
@@ -283,8 +283,8 @@ public class SelectPlayersHUD : GUIGroup {
       if( keyboard != null ) {
          // Cursor blinks on a 2-second cycle: hidden in the first second, shown in the second; the
          // label changes only on a flip.
-         float dt = Time.time % 2;
-         bool shouldShowCursor = dt > 1;
+         float blinkTime = Time.time % 2;
+         bool shouldShowCursor = blinkTime > 1;
          
          if( shouldShowCursor != this.isCursorVisible ) {
             this.isCursorVisible = shouldShowCursor;

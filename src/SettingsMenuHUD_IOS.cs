@@ -133,9 +133,8 @@ public class SettingsMenuHUD_IOS : GUIGroup
         // selected.
         GUIStyle[] buttonStates = new GUIStyle[]{nonSelectedState, selectedState};
         GUIToggleButton[] buttons = new GUIToggleButton[2];
-        // Each bar gets its own local group, so the three bars stay independent. This local hides
-        // the field of the same name.
-        GUIButtonGroup musicButtonGroup = new GUIButtonGroup();
+        // Each bar gets its own group, so the three bars stay independent.
+        GUIButtonGroup buttonGroup = new GUIButtonGroup();
         string[] buttonTxts = new string[]{TextConstants.SETTINGS_OFF, TextConstants.SETTINGS_ON};
         for (int i = 0; i < buttonTxts.Length; i++)
         {
@@ -159,11 +158,11 @@ public class SettingsMenuHUD_IOS : GUIGroup
             // gives 90 on iPhone.
             float height = rc.height - paddingY * 2;
             item.Position = new Rect(rc.x + paddingX + (itemWidth + paddingX) * i, rc.y + paddingY, itemWidth, height);
-            item.ButtonGroup = musicButtonGroup;
+            item.ButtonGroup = buttonGroup;
             buttons[i] = item;
             Add(item);
         }
-        musicButtonGroup.selectedButton = buttons[selected];
+        buttonGroup.selectedButton = buttons[selected];
 
         // An unknown title gives a name like "_ipad". The load then returns null, and reading its
         // width throws.
@@ -177,12 +176,12 @@ public class SettingsMenuHUD_IOS : GUIGroup
         }
         textureStr += iOSGUI.isIPhone()?"_iphone":"_ipad";
 
-        GUITextureComponent _title = new GUITextureComponent();
-        _title.TextureImage = (Texture2D) Resources.Load(textureStr, typeof(Texture2D));
+        GUITextureComponent titleTexture = new GUITextureComponent();
+        titleTexture.TextureImage = (Texture2D) Resources.Load(textureStr, typeof(Texture2D));
         // The texture is placed 12 units below the top of the bar, at x 29 on iPhone and x 125 on
         // iPad.
-        _title.Position = new Rect(iOSGUI.isIPhone()? 29 : 125, offsetY + 12, _title.TextureImage.width, _title.TextureImage.height);
-        Add(_title);
+        titleTexture.Position = new Rect(iOSGUI.isIPhone()? 29 : 125, offsetY + 12, titleTexture.TextureImage.width, titleTexture.TextureImage.height);
+        Add(titleTexture);
     }
 
     /// <summary>

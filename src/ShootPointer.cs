@@ -34,9 +34,9 @@ public class ShootPointer : MonoBehaviour {
 			// never shoot twice.
 			doShot();
 		} else {
-			Vector3 vector3 = Vector3.Lerp(animationScale, Vector3.zero, animationTimer / animationTotalTime);
-			vector3.z = transform.localScale.z;
-			transform.localScale = vector3;
+			Vector3 scale = Vector3.Lerp(animationScale, Vector3.zero, animationTimer / animationTotalTime);
+			scale.z = transform.localScale.z;
+			transform.localScale = scale;
 		}
 	}
 	

@@ -26,8 +26,7 @@ public class ShowLeaderboardInGame : MonoBehaviour {
     private Vector3 toPosition;
     
     void Start () {
-		GUISkin laeft = Resources.Load("iOS_FontXLargeOrange", typeof(GUISkin)) as GUISkin;
-    	GUISkin config = laeft;
+		GUISkin xLargeOrange = Resources.Load("iOS_FontXLargeOrange", typeof(GUISkin)) as GUISkin;
     	GUISkin buttonSkin = Resources.Load("iOS_GrayButton", typeof(GUISkin)) as GUISkin;
     	GUISkin fontMediumBlue = Resources.Load("iOS_FontMediumBlue", typeof(GUISkin)) as GUISkin;
     	GUISkin fontLargeBlue = Resources.Load("iOS_FontLargeBlue", typeof(GUISkin)) as GUISkin;
@@ -39,7 +38,7 @@ public class ShowLeaderboardInGame : MonoBehaviour {
 
 		// Needs each skin to load and the XLarge skin to have at least one custom style. Otherwise
 		// this throws.
-		leaderboardInstance = new LeaderboardInstanceHUD(leaderboard, config.label, config.customStyles[0],
+		leaderboardInstance = new LeaderboardInstanceHUD(leaderboard, xLargeOrange.label, xLargeOrange.customStyles[0],
                            fontMediumBlue.GetStyle("AlignLeft"), fontMediumBlue.GetStyle("AlignRight"),
                            fontLargeBlue.GetStyle("AlignLeft"), fontLargeBlue.GetStyle("AlignRight"),
                            highlightLabelSkin.box, null, new Rect());

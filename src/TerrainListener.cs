@@ -37,8 +37,8 @@ public class TerrainListener : MonoBehaviour {
 			v.y = 0;
 			ballRigidBody.velocity = v;
 			
-			const float ogvTime = 3.0f;
-			if (soundFx != null && timeOnLastCollision + ogvTime < Time.time) {
+			const float soundCooldown = 3.0f;
+			if (soundFx != null && timeOnLastCollision + soundCooldown < Time.time) {
 				soundFx.Play();
 				timeOnLastCollision = Time.time;
 			}

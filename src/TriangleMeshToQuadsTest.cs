@@ -47,7 +47,7 @@ public class TriangleMeshToQuadsTest : UUnitTestCase
 	/// A unit square split along its (0,1,0)–(1,0,0) diagonal. Both triangles hold that edge in
 	/// opposite directions, so they make exactly one quad, centred at (0.5,0.5,0).
 	/// </summary>
-	public void TestX(){
+	public void TestTwoTrianglesMakeOneQuad(){
 		Mesh mesh = new Mesh();
 		mesh.vertices = new Vector3[]{new Vector3(0,1,0),new Vector3(1,1,0),new Vector3(1,0,0),new Vector3(0,0,0)};
 		mesh.triangles = new int[]{0,1,2,0,2,3};
