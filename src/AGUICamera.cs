@@ -30,7 +30,7 @@ public class AGUICamera : MonoBehaviour {
 			//调整缩放比,使得界面为屏幕大小
 			
 			//计算屏幕比例
-			float screenAspect = (float)Screen.width / (float)Screen.height;
+			float screenAspect = (float)Screen.width / Screen.height;
 			
 			//调整坐标转换scale
 			thisTransform.localScale = new Vector3(2.0f / Screen.width * screenAspect, 2.0f / Screen.height, 1.0f);

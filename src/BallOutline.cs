@@ -20,7 +20,7 @@ public class BallOutline : MonoBehaviour
 
         cameraTransform = Camera.main.transform;
         thisTransform = transform;
-        meshRenderer = GetComponent<MeshRenderer>() as MeshRenderer;
+        meshRenderer = GetComponent<MeshRenderer>();
         StartCoroutine(CheckVisibility());
 
         // Starts hidden; the coroutine keeps running while the component is disabled and turns the

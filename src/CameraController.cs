@@ -29,9 +29,8 @@ public class CameraController : MonoBehaviour {
 		thisTransform = transform;
 		ballTransform = currentBall.transform;
 		
-		float scalar = 1f;
 		// Orbit speed eases from 0 up to full over the first second of rotationAroundHoleTime.
-		rotationAroundHoleVelocity = AnimationCurve.EaseInOut(0, 0, scalar, 1);
+		rotationAroundHoleVelocity = AnimationCurve.EaseInOut(0, 0, 1f, 1);
 	}
 	
 	// Use this for initialization
@@ -219,9 +218,7 @@ public class CameraController : MonoBehaviour {
 				rotationAroundHoleTime += time;
 			}
 			
-			float polar90Deg = rotationAroundHole;
-
-			sc.polar = polar90Deg;
+			sc.polar = rotationAroundHole;
 			
 			transform.position = currentHole.cameraRotationPivot.position + sc.ToCartesian();
 			

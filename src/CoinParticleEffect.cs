@@ -87,12 +87,11 @@ public class CoinParticleEffect : MonoBehaviour
 	
 	private IEnumerator SpawnCoins(int numberOfCoins, Vector3 position) 
 	{	
-		Quaternion identity = Quaternion.identity;
 		Vector3 coinForce = new Vector3();
 		
 		// One random start direction; each next coin turns by 133.42 degrees so bursts fan out
 		// rather than repeat.
-		float polar = (int)Random.Range(0,360);
+		float polar = Random.Range(0,360);
 		
 		for (int counter = 0; counter < numberOfCoins; counter++)
 		{
@@ -100,8 +99,8 @@ public class CoinParticleEffect : MonoBehaviour
 			// without waiting.
 			if ( destroyElemCalled == false) 
 			{
-				Rigidbody coin = Instantiate(coinPrefab,position,identity) as Rigidbody; // Initial position of the coins
-				CoinBlobShadow blobShadow = coin.GetComponent<CoinBlobShadow>() as CoinBlobShadow;
+				Rigidbody coin = Instantiate(coinPrefab,position,Quaternion.identity) as Rigidbody; // Initial position of the coins
+				CoinBlobShadow blobShadow = coin.GetComponent<CoinBlobShadow>();
 				if (blobShadow) {
 					// Gives each coin its own frame slot for staggered shadow raycasts.
 					blobShadow.coinNumber = counter;

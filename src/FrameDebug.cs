@@ -38,7 +38,7 @@ public class FrameDebug : MonoBehaviour {
 			for (int i = 0; i <= 1; i++) {
 				GUI.color = colors[i];
 				
-				GUI.Label ( new Rect (0+i, 50+i, Screen.width, 50 ), "Min " + minSteps + " Max " + maxSteps + " Average " + ( (float)( total ) / (float)steps ) );
+				GUI.Label ( new Rect (0+i, 50+i, Screen.width, 50 ), "Min " + minSteps + " Max " + maxSteps + " Average " + ( (float)total / steps ) );
 			}
 		}
 	}

@@ -56,7 +56,7 @@ public class GoogleAnalytics : MonoBehaviour {
 
     public void SendInAppPurchaseTransaction(string transactionIdentifier, float price, string currencyCode, string localizedTitle, string productIdentifier)
     {
-        analytics.LogTransaction(transactionIdentifier, "Google Play", (double)price, 0, 0, currencyCode);
+        analytics.LogTransaction(transactionIdentifier, "Google Play", price, 0, 0, currencyCode);
 
         TransactionHitBuilder transaction = new TransactionHitBuilder();
         transaction.SetTransactionID(transactionIdentifier);

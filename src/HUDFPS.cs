@@ -30,8 +30,7 @@ public class HUDFPS : MonoBehaviour {
 		{
 			// display two fractional digits (f2 format)
 			float fps = accum/frames;
-			string format = System.String.Format("{0:F2} FPS",fps);
-			text = format;
+			text = System.String.Format("{0:F2} FPS",fps);
  
 			// Below 25 shows red, 25 up to 27 shows yellow, and 27 or more shows green.
 			if(fps < 27 ) {

@@ -220,7 +220,7 @@ public class LeaderboardInstanceHUD : GUIGroup
             string[] title = new string[] { TextConstants.SELECT_LEVEL_LEVEL_1, TextConstants.SELECT_LEVEL_LEVEL_2, TextConstants.SELECT_LEVEL_LEVEL_3, TextConstants.SELECT_LEVEL_LEVEL_4 };
             // The course title is split into its first three characters (dark gray) and the rest
             // (orange), which are drawn as two texts.
-            titleText.Text = title[leaderBoard.LevelIndex - 1].ToString().Substring(3);
+            titleText.Text = title[leaderBoard.LevelIndex - 1].Substring(3);
             float defHeight = titleSkinLeft.CalcHeight(new GUIContent(title[leaderBoard.LevelIndex - 1]), 999);
             titleText.ShadowWidth = 3;
             titleText.ForegroundColor = ColorConstants.ORANGE;
@@ -228,7 +228,7 @@ public class LeaderboardInstanceHUD : GUIGroup
             GUITextComponent titleText2 = new GUITextComponent();
             titleText2.ForegroundColor = ColorConstants.DARK_GRAY;
             titleText2.GuiStyle = titleSkinLeft;
-            titleText2.Text = title[leaderBoard.LevelIndex - 1].ToString().Substring(0,3);
+            titleText2.Text = title[leaderBoard.LevelIndex - 1].Substring(0,3);
             titleText2.ShadowWidth = 3;
             titleText2.ForegroundColor = ColorConstants.DARK_GRAY;
 

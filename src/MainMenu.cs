@@ -67,8 +67,7 @@ public class MainMenu : MonoBehaviour
         UpdateIPhoneLogo();
         var mainMenuHUD = new MainMenuHUD_IOS();
         mainMenuHUD.InitNormal(this, OnNewGame, OnHelp, OnClose, OnSettings, OnLeaderBoard, OnMoreGames);
-        GUIComponent mainMenuComponent = mainMenuHUD;
-        transform.Child = mainMenuComponent;
+        transform.Child = mainMenuHUD;
 
         SetMenuCamera();
         loadingArrow = FindObjectOfType(typeof(LoadingArrow)) as LoadingArrow;
@@ -198,8 +197,7 @@ public class MainMenu : MonoBehaviour
         {
             // Music volume changes made in settings are routed back here, so the Music object can
             // be updated.
-            SettingsMenuHUD.MusicVolumeUpdated musicVolumeUpdated = MusicVolumeUpdated;
-            SettingsGUI.settingsGUI.MusicVolumeListener = musicVolumeUpdated;
+            SettingsGUI.settingsGUI.MusicVolumeListener = MusicVolumeUpdated;
             enabled = false;
             SettingsGUI.settingsGUI.enabled = true;
             GoogleAnalyticsChangeScene.ScreenName("settings");

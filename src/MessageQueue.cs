@@ -135,7 +135,7 @@ public class MessageQueue : GUIComponent
             transform.Child = textureComponent;
         }
 
-        float screenWidth = (float)GUIScreen.width;
+        float screenWidth = GUIScreen.width;
 
         // Slides in from the right over about 11 steps of 0.04 s. Float steps of 0.1 may skip i =
         // 0, so the position is snapped to zero afterwards.

@@ -208,14 +208,14 @@ public class MinigolfHUD : MonoBehaviour
         menuButtonComponent.GuiStyle = grayButton.GetStyle("inGameMenu");
         if(iOSGUI.isIPhone())
         {
-            ((GUIButton)menuButtonComponent).LabelTexture = inGameMenuLarge;
+            menuButtonComponent.LabelTexture = inGameMenuLarge;
         }
         else
         {
-            ((GUIButton)menuButtonComponent).LabelTexture = inGameMenu;
+            menuButtonComponent.LabelTexture = inGameMenu;
         }
 
-        ((GUIButton)menuButtonComponent).ButtonListener = new GUIButton.ButtonPressed(MenuPressed);
+        menuButtonComponent.ButtonListener = new GUIButton.ButtonPressed(MenuPressed);
 
         holeInfoTopHUD = new HoleInfoTopHUD();
         holeInfoTopHUD.Awake(holeInfo, infoPosition, holeInfoPlayer, shotHUD);

@@ -133,8 +133,8 @@ public class MoreGamesGUI : MonoBehaviour
 
         if (iOSGUI.isIPhone())
         {
-            imageWidth = (int)((float)imageWidth * 1.6f);
-            imageHeight = (int)((float)imageHeight * 1.6f);
+            imageWidth = (int)(imageWidth * 1.6f);
+            imageHeight = (int)(imageHeight * 1.6f);
         }
 
         // Worked example: width 1024, image 117, border 63, padding 13: (1024-117-126)/130 = 6, +1

@@ -22,7 +22,6 @@ public class SaveScenePng : MonoBehaviour {
 	/// texture is then destroyed.
 	/// </summary>
 	public IEnumerator readPixels() {
-		int ssn = 0;
 		Texture2D sshot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);		
 		// The frame is read only once it has been rendered.
 		yield return new WaitForEndOfFrame();

@@ -312,7 +312,7 @@ public class SelectLevel : MonoBehaviour {
    void RestoreBuy( string label ) {
       if( IsValidClick() ) {
          levelLoadingTexture.Enabled = true;
-         ( inGameShop ).RestoreBuy();
+         inGameShop.RestoreBuy();
       }
    }
 

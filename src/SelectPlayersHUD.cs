@@ -81,7 +81,7 @@ public class SelectPlayersHUD : GUIGroup {
 
       this.guiButtons = new GUIButton[ 4 ];
       for( int i = 0; i < 4; ++i ) {
-         int posY = (int) (firstY + yIncrement * i);
+         int posY = firstY + yIncrement * i;
 
          Rect buttonPos = new Rect( posX - strokeWidth, posY - strokeWidth, width + strokeWidth * 2, height + strokeWidth * 2 ); 
            

@@ -6,8 +6,7 @@ public class SoundGroup : MonoBehaviour {
 	}
 	// Use this for initialization
 	void Awake () {
-		float soundEffectVolume = MinigolfSettings.SoundFxVolume;
-        UpdateSoundEffectVolume(soundEffectVolume);
+        UpdateSoundEffectVolume(MinigolfSettings.SoundFxVolume);
     }
 
     /// <summary>

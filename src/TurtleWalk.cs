@@ -80,7 +80,7 @@ public class TurtleWalk : MonoBehaviour {
 	/// </summary>
 	public void SetupHoleInit() {
 		transform.localPosition = Vector3.zero;
-		transform.localRotation = Quaternion.Euler(90f, 0f, 00f);
+		transform.localRotation = Quaternion.Euler(90f, 0f, 0f);
 		
 		char ch = transform.parent.name[6];
 		switch(ch) {

@@ -23,7 +23,7 @@ public class UITest : MonoBehaviour
         string actual = "Actual screen size " + Screen.width + " x " + Screen.height;
         string gui = "GUI screen size " + GUIScreen.width + " x " + GUIScreen.height;
         string scale = "GUI scale " + GUIScreen.Scale;
-        string aspect = "Aspect " + ((float)Screen.width / (float)Screen.height);
+        string aspect = "Aspect " + ((float)Screen.width / Screen.height);
         string[] labels = new string[] {type, actual,gui,scale,aspect};
         for(int i = 0; i < labels.Length; i++)
         {

@@ -7,7 +7,7 @@ public class iOSGUI
     {
         // Treats width/height below 0.74 as an iPhone. A portrait iPad is 0.75 and a 2:3 iPhone is
         // about 0.667.
-        return (float)Screen.width / (float)Screen.height < 0.740f;
+        return (float)Screen.width / Screen.height < 0.740f;
     }
 
     public static bool isIPhone5()
