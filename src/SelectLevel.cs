@@ -393,9 +393,8 @@ public class SelectLevel : MonoBehaviour {
    /// LoadSelectedLevel.
    /// </summary>
    private static void LoadLevel( int level ) {
-      string startLevelFileName = string.Empty;
-      startLevelFileName = "_ios";
-      string levelFileName = "levelpack" + level + startLevelFileName;
+      string platformSuffix = "_ios";
+      string levelFileName = "levelpack" + level + platformSuffix;
 
       PlayerPrefs.SetString( "Level", levelFileName );
       selectLevel.enabled = false;
@@ -408,9 +407,8 @@ public class SelectLevel : MonoBehaviour {
 
    /** Only use for testing! */
    public static void LoadLevelDirectly( int level ) {
-      string startLevelFileName = "";
-      startLevelFileName = "_ios";
-      string levelFileName = "levelpack" + level + startLevelFileName;
+      string platformSuffix = "_ios";
+      string levelFileName = "levelpack" + level + platformSuffix;
       LevelLoading.LoadLevel( levelFileName );
       Debug.LogWarning( "Load level directly " + levelFileName );
    }
