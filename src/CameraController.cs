@@ -151,7 +151,7 @@ public class CameraController : MonoBehaviour {
 	
 	void LookAtStartPadRotated() {
 		Vector3 position = Vector3.zero;
-		Quaternion quaternion = Quaternion.identity;
+		Quaternion rotation = Quaternion.identity;
 		
 		SphericalCoordinates polar90Deg = new SphericalCoordinates(sphericalCoordinates.radius, 
 				sphericalCoordinates.polar + Mathf.PI/2,
@@ -160,13 +160,13 @@ public class CameraController : MonoBehaviour {
 		position = currentHole.startPad.position + polar90Deg.ToCartesian();
 		position.y = 2;
 		
-		quaternion.SetLookRotation(currentHole.startPad.position - position);
-		Vector3 euler = quaternion.eulerAngles;
+		rotation.SetLookRotation(currentHole.startPad.position - position);
+		Vector3 euler = rotation.eulerAngles;
 		euler.x = 20;
-		quaternion.eulerAngles = euler;
+		rotation.eulerAngles = euler;
 		
 		transform.position = position;
-		transform.rotation = quaternion;
+		transform.rotation = rotation;
 	}
 	
 	void LookAtStartPad() {

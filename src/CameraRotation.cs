@@ -77,23 +77,23 @@ public class CameraRotation : MonoBehaviour
 
     float GetCameraRotationFromMouse()
     {
-        Vector3 vector = Input.mousePosition - ballPositionScreenSpace;
-        vector.Normalize();
+        Vector3 direction = Input.mousePosition - ballPositionScreenSpace;
+        direction.Normalize();
 
 
         // This is the mouse angle around the ball in radians, shifted a quarter turn. A mouse
         // straight to the right of the ball gives π/2.
-        float cameraRotationTarget = Mathf.Atan2(vector.y, vector.x) + Mathf.PI / 2f;
+        float cameraRotationTarget = Mathf.Atan2(direction.y, direction.x) + Mathf.PI / 2f;
 
         return cameraRotationTarget;
     }
 
     void DoCameraRotation()
     {
-        Vector3 vector3mouse = Input.mousePosition;
+        Vector3 mousePosition = Input.mousePosition;
         if (Input.GetMouseButtonDown(0) && Time.timeScale > 0.0f)
         {            
-            if (!hud.IsMenu(vector3mouse) && state.AllowCameraRotation())
+            if (!hud.IsMenu(mousePosition) && state.AllowCameraRotation())
             {
                 cameraArrow.SetEnabled(true);
 
@@ -135,11 +135,11 @@ public class CameraRotation : MonoBehaviour
                     float targetRotationDif = -Mathf.DeltaAngle(initialRotationDegree, cameraRotationTarget);
 
                     // This ramps from 0 to 1 over the first 0.25 s after the delay.
-                    float montonyFactor = Mathf.Min(mouseDownTime * 4, 1f);
+                    float rampFactor = Mathf.Min(mouseDownTime * 4, 1f);
 
                     // smoothTime never exceeds one frame. At 60 fps it is about 0.017 s once fully
                     // ramped.
-                    float smoothTime = montonyFactor * Time.deltaTime;
+                    float smoothTime = rampFactor * Time.deltaTime;
                     currentCameraRotationDegrees = Mathf.SmoothDampAngle(
                         currentCameraRotationDegrees,
                         targetRotationDif,

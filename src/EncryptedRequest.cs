@@ -19,8 +19,8 @@ public class EncryptedRequest : MonoBehaviour {
 
 					public void AddEncryptionKeys (List<KeyContainer> newKeys)
 					{
-										foreach (KeyContainer public_key in newKeys) {
-															publicKeys.Add (public_key);
+										foreach (KeyContainer newKey in newKeys) {
+															publicKeys.Add (newKey);
 										}
 
 										List<byte[]> backup = requestQueue;

@@ -54,8 +54,8 @@ public class MessageQueue : GUIComponent
 
         if (iOSGUI.isIPhone())
         {
-            GUISkin buttonStyle = Resources.Load("iOS_FontLargeOrange", typeof(GUISkin)) as GUISkin;
-            var guiStyle = new GUIStyle(buttonStyle.label);
+            GUISkin fontSkin = Resources.Load("iOS_FontLargeOrange", typeof(GUISkin)) as GUISkin;
+            var guiStyle = new GUIStyle(fontSkin.label);
             guiStyle.font = Resources.Load("futurastdcondensedextrabd_iOS_40", typeof(Font)) as Font;
             textComponent.GuiStyle = guiStyle;
         }
@@ -116,18 +116,18 @@ public class MessageQueue : GUIComponent
 
     public IEnumerator MessageAnimation()
     {
-        Pair<Message, MessageQueue.OnMessageHide> currentsMessageDetails = messageQueue[0];
+        Pair<Message, MessageQueue.OnMessageHide> currentMessage = messageQueue[0];
         // A discard ends only the message on screen, so each message starts with the flag cleared.
         discardMessage = false;
 
-        if (currentsMessageDetails.first.text != null)
+        if (currentMessage.first.text != null)
         {
-            textComponent.Text = currentsMessageDetails.first.text;
+            textComponent.Text = currentMessage.first.text;
             transform.Child = textComponent;
         }
         else
         {
-            textureComponent.TextureImage = currentsMessageDetails.first.texture;
+            textureComponent.TextureImage = currentMessage.first.texture;
             // Image messages are centred horizontally at their native pixel size, at the y of the
             // message area.
             textureComponent.Position = new Rect((GUIScreen.width - textureComponent.TextureImage.width) / 2f,
@@ -161,9 +161,9 @@ public class MessageQueue : GUIComponent
             yield return new WaitForSeconds(0.04f);
         }
 
-        if(currentsMessageDetails.second != null)
+        if(currentMessage.second != null)
         {
-            currentsMessageDetails.second();
+            currentMessage.second();
         }
         // DiscardMessageAndClearQueue keeps this message at the head, so it is the one removed.
         if (messageQueue.Count > 0)

@@ -19,10 +19,10 @@ public class iOSGUI
     public static GUIBox CreateDarkBackground(Rect rect)
     {
         GUISkin skin = (GUISkin) Resources.Load("iOS_PlayersBackground", typeof(GUISkin));
-        GUIStyle inventoryContainerStyle = skin.label;
+        GUIStyle backgroundStyle = skin.label;
         return new GUIBox() {
             Position = rect,
-            GuiStyle = inventoryContainerStyle
+            GuiStyle = backgroundStyle
         };
     }
 
@@ -145,14 +145,14 @@ public class iOSGUI
     public static GUIButton CreateRestore(GUIButton.ButtonPressed listener)
     {
         string styleBtnName = iOSGUI.isIPhone()?"iOS_GrayButtonIPhone":"iOS_GrayButton";
-        GUISkin backButtonStyleSkin = (GUISkin) Resources.Load(styleBtnName, typeof(GUISkin));
-        GUIStyle backButtonStyle = backButtonStyleSkin.button;
+        GUISkin restoreButtonStyleSkin = (GUISkin) Resources.Load(styleBtnName, typeof(GUISkin));
+        GUIStyle restoreButtonStyle = restoreButtonStyleSkin.button;
 
-        GUIButton back = new GUIButton();
-        back.ClickMoveOffsetY = 0;
-        back.GuiStyle = backButtonStyle;
-        back.Label= TextConstants.SELECT_LEVEL_RESTORE_BUY;
-        back.ButtonListener = listener;
+        GUIButton restore = new GUIButton();
+        restore.ClickMoveOffsetY = 0;
+        restore.GuiStyle = restoreButtonStyle;
+        restore.Label= TextConstants.SELECT_LEVEL_RESTORE_BUY;
+        restore.ButtonListener = listener;
 
         Rect rect = new Rect(13, 12, -1, 42);
         if (iOSGUI.isIPhone()) {
@@ -160,7 +160,7 @@ public class iOSGUI
         }
 
         float minWidth, maxWidth;
-        backButtonStyle.CalcMinMaxWidth(new GUIContent(TextConstants.SELECT_LEVEL_RESTORE_BUY), out minWidth, out maxWidth);
+        restoreButtonStyle.CalcMinMaxWidth(new GUIContent(TextConstants.SELECT_LEVEL_RESTORE_BUY), out minWidth, out maxWidth);
         rect.width = maxWidth;
 
         int addX = 9;
@@ -176,9 +176,9 @@ public class iOSGUI
         // Mirrors the same margin to the right edge of the screen.
         rect.x = GUIScreen.width - rect.x - rect.width;
 
-        back.Position =rect;
+        restore.Position =rect;
 
-        return back;
+        return restore;
     }
     
     public static void AdjustDialogButtonWidth(GUIButton comp){
